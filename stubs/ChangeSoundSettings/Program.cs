@@ -1,0 +1,1 @@
+namespace ChangeSoundSettings { public class Program { public static void Main(string[] a){} } }

@@ -1,7 +1,9 @@
-// Stand-in for the SapsCommonResources library: picks the UI culture at start.
+// Stand-in for the SapsCommonResources library: picks the UI culture at start, and the About window.
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace SapsCommonResources
 {
@@ -28,6 +30,27 @@ namespace SapsCommonResources
                 }
             }
             return Thread.CurrentThread.CurrentUICulture.Name;
+        }
+    }
+
+    public static class AboutView
+    {
+        public static void ShowWindow(string productName, string htmlPath)
+        {
+            using (Form form = new Form())
+            {
+                form.Text = "About " + productName;
+                form.ClientSize = new Size(420, 110);
+                form.FormBorderStyle = FormBorderStyle.FixedDialog;
+                form.StartPosition = FormStartPosition.CenterParent;
+                form.MaximizeBox = form.MinimizeBox = false;
+                form.Controls.Add(new Label { Text = productName + "  " + UnifiedTools.AssemblyInfo.Version, Location = new Point(12, 12), AutoSize = true });
+                form.Controls.Add(new TextBox { Text = htmlPath, ReadOnly = true, Location = new Point(12, 40), Width = 396 });
+                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(333, 75) };
+                form.Controls.Add(ok);
+                form.AcceptButton = ok;
+                form.ShowDialog();
+            }
         }
     }
 }

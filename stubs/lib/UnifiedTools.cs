@@ -1,10 +1,8 @@
 // Stand-in for the UnifiedTools helper library: assembly facts, the installation's registry
-// entries, window raising (not available: logged) and the About window.
+// entries, and window raising (not available: logged).
 using System;
 using System.Configuration;
-using System.Drawing;
 using System.Reflection;
-using System.Windows.Forms;
 using Microsoft.Win32;
 using NetDataLib;
 
@@ -58,27 +56,6 @@ namespace UnifiedTools
         public static void BringToFrontIfExist(string processName)
         {
             Log.Info("BringToFrontIfExist(" + processName + "): raising another process's window is not available here");
-        }
-    }
-
-    public static class AboutView
-    {
-        public static void ShowWindow(string productName, string htmlPath)
-        {
-            using (Form form = new Form())
-            {
-                form.Text = "About " + productName;
-                form.ClientSize = new Size(420, 110);
-                form.FormBorderStyle = FormBorderStyle.FixedDialog;
-                form.StartPosition = FormStartPosition.CenterParent;
-                form.MaximizeBox = form.MinimizeBox = false;
-                form.Controls.Add(new Label { Text = productName + "  " + AssemblyInfo.Version, Location = new Point(12, 12), AutoSize = true });
-                form.Controls.Add(new TextBox { Text = htmlPath, ReadOnly = true, Location = new Point(12, 40), Width = 396 });
-                Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(333, 75) };
-                form.Controls.Add(ok);
-                form.AcceptButton = ok;
-                form.ShowDialog();
-            }
         }
     }
 }

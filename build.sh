@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# Builds the program, the stand-ins in stubs/ and the tests into bin/, then runs the tests
+# under Mono and Xvfb.
+set -euo pipefail
+cd "$(dirname "$0")"
+mkdir -p bin
+bash stubs/native/build.sh bin
+for p in stubs/lib/Stubs.csproj stubs/ChangeSoundSettings/ChangeSoundSettings.csproj stubs/DocumentationViewer/DocumentationViewer.csproj; do
+    [ -f "$p" ] && dotnet build "$p" -nologo -v q -clp:ErrorsOnly
+done
+if [ -f tests/MyVoiceConfTest.Tests.csproj ]; then
+    dotnet build tests/MyVoiceConfTest.Tests.csproj -nologo -v q -clp:ErrorsOnly
+    runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+    xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/MyVoiceConfTest.Tests.dll -noshadow -parallel none
+fi

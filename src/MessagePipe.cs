@@ -47,9 +47,9 @@ namespace MyVoiceConfTest
 
         public bool Connected { get; private set; }
 
-        public MessagePipe(string pipeName, bool server)
+        public MessagePipe(string pipeName, bool createPipe)
         {
-            this.server = server;
+            this.server = createPipe;
             this.PipeName = pipeName;
 
             if(server)
@@ -313,9 +313,9 @@ namespace MyVoiceConfTest
             PipeMessagePacket packet = new PipeMessagePacket();
             packet.Id = "LinkStatus";
             packet.Revision = "0";
-            // Any link other than MANIKIN_LINK_BOX_CHANNEL is sent as "ManikinChannel", and any
+            // Any link other than ManikinLinkBoxChannel is sent as "ManikinChannel", and any
             // status other than Online as "Offline".
-            packet.Link = link == LinkStatusLink.MANIKIN_LINK_BOX_CHANNEL ? "ManikinLinkBoxChannel" : "ManikinChannel";
+            packet.Link = link == LinkStatusLink.ManikinLinkBoxChannel ? "ManikinLinkBoxChannel" : "ManikinChannel";
             packet.Status = status == LinkStatusStatus.Online ? "Online" : "Offline";
             SendMessage(packet);
         }

@@ -1375,7 +1375,7 @@ namespace MyVoiceConfTest
 				int channelNumber = chform.channelNumber;
 				// The label shows channelNumber + 1 and the shortcut shows F(channelNumber + 5).
 				// For channelNumber 2 that is 3 and F7.
-				chform.channelFormChannelNumberLabel.Text = Translator.resTranslate("ChannelNumber") + (channelNumber + 1).ToString();
+				chform.channelFormChannelNumberLabel.Text = Translator.resTranslate("ChannelNumber") + " " + (channelNumber + 1).ToString();
 				chform.setHotkey((ushort)hotkeys[channelNumber]);
 				chform.m_ShortcutLabel.Text = "(F" + (channelNumber + 1 + 4).ToString() + ")";
 				chform.SetToolTip(chform.channelFormSpeakOnOffButton, Translator.resTranslate("Press") + " CTRL+" + chform.m_ShortcutLabel.Text + " " + Translator.resTranslate("ToggleLock"));

@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Forms;
+
+namespace MyVoiceConfTest
+{
+    // Asks for a link box address and connects the main form to it.
+    public partial class LinkBoxConnectDialog : Form
+    {
+        private readonly VoiceConferenceForm m_MainForm;
+
+        public LinkBoxConnectDialog(VoiceConferenceForm mainForm)
+        {
+            m_MainForm = mainForm;
+            InitializeComponent();
+        }
+
+        private void connectButton_Click(object sender, EventArgs e)
+        {
+            string address = addressTextBox.Text.Trim();
+            if (address.Length == 0)
+            {
+                return;
+            }
+            m_MainForm.ConnectToLinkBox(address);
+            Close();
+        }
+    }
+}

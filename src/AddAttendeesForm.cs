@@ -18,13 +18,11 @@ namespace MyVoiceConfTest
 
         public void displayAttendees(Dictionary<string, ClientInfo> attendees)
         {
-            attendeesListView.BeginUpdate();
             attendeesListView.Items.Clear();
             foreach (KeyValuePair<string, ClientInfo> entry in attendees)
             {
                 attendeesListView.Items.Add(new ListViewItem(new string[] { entry.Key, Convert.ToString(entry.Value.Type), Convert.ToString(entry.Value.IP) }));
             }
-            attendeesListView.EndUpdate();
         }
 
         /// <summary>Removes the rows named by a key or a value of the dictionary, in any case.</summary>
@@ -53,6 +51,18 @@ namespace MyVoiceConfTest
             if (Visible && m_Callee != null)
             {
                 m_Callee.updateManikinAttendeesList();
+            }
+        }
+
+        // Mono drops the column headers of a list filled while hidden; laying it out again when
+        // shown brings them back.
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+            {
+                attendeesListView.BeginUpdate();
+                attendeesListView.EndUpdate();
             }
         }
 

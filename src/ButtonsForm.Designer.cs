@@ -24,7 +24,7 @@ namespace MyVoiceConfTest
             // 
             resources.ApplyResources(this.newChannelButton, "newChannelButton");
             this.newChannelButton.Name = "newChannelButton";
-            this.newChannelButton.UseVisualStyleBackColor = true;
+            this.newChannelButton.BackColor = System.Drawing.SystemColors.Control;
             this.newChannelButton.Click += new System.EventHandler(this.newChannelButton_Click);
             // 
             // ButtonsForm

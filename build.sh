@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 mkdir -p bin
 bash stubs/native/build.sh bin
-for p in stubs/lib/Stubs.csproj stubs/ChangeSoundSettings/ChangeSoundSettings.csproj stubs/DocumentationViewer/DocumentationViewer.csproj; do
+for p in src/MyVoiceConfTest.csproj stubs/DocumentationViewer/DocumentationViewer.csproj; do
     [ -f "$p" ] && dotnet build "$p" -nologo -v q -clp:ErrorsOnly
 done
 if [ -f tests/MyVoiceConfTest.Tests.csproj ]; then

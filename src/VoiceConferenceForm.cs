@@ -1801,7 +1801,7 @@ namespace MyVoiceConfTest
 					Lleap.EventHub.Handler.Services.LleapEventHubHandler.LleapEventHubHandlerService.Instance(null).SendApplicationSessionEndEventAsync(eventCause).Wait(configTimeouts.WebRequestTimeoutMs);
 				}
 				// This runs even after an exception, so the application always exits.
-				Application.Exit();
+				if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();
 			}
 		}
 		public void emptyChannelButton_Click(object sender, EventArgs e)

@@ -13,14 +13,17 @@ intptr_t CreateNamedPipe(const void *name, uint32_t openMode, uint32_t pipeMode,
     return __sync_fetch_and_add(&nextHandle, 1);
 }
 
-/* pause() also wakes for Mono's GC signals; only Mono's shutdown ends the wait, so the thread
-   can go back to managed code and be aborted instead of holding the exit up. */
+/* pause() also wakes for Mono's GC signals; only Mono's shutdown (or the unloading of the thread's
+   app domain, e.g. a test runner's) ends the wait, so the thread can go back to managed code and be
+   aborted instead of holding the exit up. */
 int32_t ConnectNamedPipe(intptr_t pipe, void *overlapped)
 {
     int (*shuttingDown)(void) = (int (*)(void))dlsym(RTLD_DEFAULT, "mono_runtime_is_shutting_down");
+    void *(*domain)(void) = (void *(*)(void))dlsym(RTLD_DEFAULT, "mono_domain_get");
+    int (*unloading)(void *) = (int (*)(void *))dlsym(RTLD_DEFAULT, "mono_domain_is_unloading");
     do
         pause();
-    while (!shuttingDown || !shuttingDown());
+    while ((!shuttingDown || !shuttingDown()) && (!unloading || !domain || !unloading(domain())));
     return 0;
 }
 

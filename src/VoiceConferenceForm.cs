@@ -1737,6 +1737,15 @@ namespace MyVoiceConfTest
 		}
 		private void VoiceConferenceForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			// Application.Exit below raises FormClosing on this form again. Mono's Application.Exit,
+			// unlike .NET's, has no guard against being re-entered, so the two would call each other
+			// until the stack overflows. The shutdown runs once: the nested close is refused, which
+			// ends that Application.Exit at once, and the close under way ends the application.
+			if (hasReportedCloseEvent)
+			{
+				e.Cancel = true;
+				return;
+			}
 			try
 			{
 				int num = 0;
@@ -1790,16 +1799,12 @@ namespace MyVoiceConfTest
 			}
 			finally
 			{
-				// The session-end event is sent only once, even if closing runs again. The wait is
-				// bounded by WebRequestTimeoutMs. Any close not started by the user is reported as
-				// an unexpected exit.
-				if (!hasReportedCloseEvent)
-				{
-					Laerdal.Events.Models.Enums.AppEndCause eventCause = e.CloseReason == CloseReason.UserClosing ? Laerdal.Events.Models.Enums.AppEndCause.UserExit : Laerdal.Events.Models.Enums.AppEndCause.UnexpectedExit;
+				// The wait is bounded by WebRequestTimeoutMs. Any close not started by the user is
+				// reported as an unexpected exit.
+				Laerdal.Events.Models.Enums.AppEndCause eventCause = e.CloseReason == CloseReason.UserClosing ? Laerdal.Events.Models.Enums.AppEndCause.UserExit : Laerdal.Events.Models.Enums.AppEndCause.UnexpectedExit;
 
-					hasReportedCloseEvent = true;
-					Lleap.EventHub.Handler.Services.LleapEventHubHandler.LleapEventHubHandlerService.Instance(null).SendApplicationSessionEndEventAsync(eventCause).Wait(configTimeouts.WebRequestTimeoutMs);
-				}
+				hasReportedCloseEvent = true;
+				Lleap.EventHub.Handler.Services.LleapEventHubHandler.LleapEventHubHandlerService.Instance(null).SendApplicationSessionEndEventAsync(eventCause).Wait(configTimeouts.WebRequestTimeoutMs);
 				// This runs even after an exception, so the application always exits.
 				Application.Exit();
 			}

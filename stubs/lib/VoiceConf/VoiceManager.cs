@@ -250,10 +250,11 @@ namespace VoiceConf
                     channelNumbers[number] = false;
         }
 
+        /// <summary>The channels registered with addChannel; a number taken for a window not yet registered does not count.</summary>
         public int GetNumberOfActiveChannels()
         {
             lock (sync)
-                return channelNumbers.Count(taken => taken);
+                return channels.Count;
         }
 
         public void setActiveChannel(string name) { activeChannel = name; }
@@ -675,7 +676,7 @@ namespace VoiceConf
 
         public void DumpInfo()
         {
-            StringBuilder text = new StringBuilder("Channels (active: " + activeChannel + ", type " + currentChannelType + ", numbers in use " + GetNumberOfActiveChannels() + "):");
+            StringBuilder text = new StringBuilder("Channels (active: " + activeChannel + ", type " + currentChannelType + ", active channels " + GetNumberOfActiveChannels() + "):");
             lock (sync)
             {
                 foreach (KeyValuePair<string, Dictionary<string, Attendee>> channel in channels)

@@ -152,7 +152,12 @@ namespace MyVoiceConfTest
 			ShowStatistics();
 			btnForm = new ButtonsForm(this);
 			btnForm.MdiParent = this;
-			btnForm.Show();
+			// Under Mono an MDI child shown before its parent stays pending, and hiding it then is
+			// lost, so SetUpAsManikin below could not hide it: a manikin station never shows it.
+			if (!vM.mIsManikin)
+			{
+				btnForm.Show();
+			}
 			btnForm.Location = getEmptyChannelLocation();
 			masterSpeaker = vM.masterSpeaker;
 			masterMicrophone = vM.Mic;

@@ -143,11 +143,19 @@ namespace VoiceConf
 
         // ---- channels ----
 
+        /// <summary>The channel of a connected manikin station holds that station, and the change is reported as a connection would be.</summary>
         public void addChannel(string name, Dictionary<string, Attendee> attendees)
         {
+            ClientInfo manikin = null;
             lock (sync)
+            {
                 channels[name] = attendees;
+                if (!attendees.ContainsKey(name) && connectedManikins.Contains(name) && aliveManikins.TryGetValue(name, out manikin))
+                    attendees[name] = new Attendee(name, 1, "Manikin", manikin.IP);
+            }
             Announce();
+            if (manikin != null)
+                Task.Run(() => channelDelegate?.Invoke());
         }
 
         /// <summary>A copy of the table; the attendee dictionaries are the live ones.</summary>

@@ -671,6 +671,10 @@ namespace MyVoiceConfTest
                             s[0] = VoiceConf.VoiceManager.sGet().localTrivialName;
                         else
                             s[0] = attendeeKey;
+                        // A name given through the rename dialog (a trivial key of this network name) is shown instead.
+                        foreach (KeyValuePair<string, string> entry in networkTrivialNameDictionary)
+                            if (entry.Value.Equals(attendeeKey, StringComparison.OrdinalIgnoreCase) && !entry.Key.Equals(entry.Value, StringComparison.OrdinalIgnoreCase))
+                                s[0] = entry.Key;
 
                         s[1] = "";
                         int imageListIndex;

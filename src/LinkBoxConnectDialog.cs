@@ -21,8 +21,9 @@ namespace MyVoiceConfTest
             {
                 return;
             }
-            m_MainForm.ConnectToLinkBox(address);
             Close();
+            // Queued: Mono ignores closing the main form's channel windows while this dialog is modal.
+            m_MainForm.BeginInvoke(new Action(() => m_MainForm.ConnectToLinkBox(address)));
         }
     }
 }

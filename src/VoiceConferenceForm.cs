@@ -1282,7 +1282,7 @@ namespace MyVoiceConfTest
 				// This undoes the 18-pixel widening that createChannelWindow applies when a
 				// channel is added while four are active. The count is MDI children minus the
 				// buttons form, taken before anything is closed.
-				if (base.MdiChildren.Length - 1 == 4)
+				if (base.MdiChildren.Length - 1 == 5)
 				{
 					Width -= 18;
 				}
@@ -1310,7 +1310,7 @@ namespace MyVoiceConfTest
 			ClientWarningManager.@get().reportTrace("removeChannel" + cName);
 			lock (this)
 			{
-				if (base.MdiChildren.Length - 1 == 4)
+				if (base.MdiChildren.Length - 1 == 5)
 				{
 					Width -= 18;
 				}
@@ -1804,12 +1804,16 @@ namespace MyVoiceConfTest
 			}
 			finally
 			{
-				// The wait is bounded by WebRequestTimeoutMs. Any close not started by the user is
-				// reported as an unexpected exit.
-				Laerdal.Events.Models.Enums.AppEndCause eventCause = e.CloseReason == CloseReason.UserClosing ? Laerdal.Events.Models.Enums.AppEndCause.UserExit : Laerdal.Events.Models.Enums.AppEndCause.UnexpectedExit;
+				// The session-end event is sent only once, even if closing runs again. The wait is
+				// bounded by WebRequestTimeoutMs. Any close not started by the user is reported as
+				// an unexpected exit.
+				if (!hasReportedCloseEvent)
+				{
+					Laerdal.Events.Models.Enums.AppEndCause eventCause = e.CloseReason == CloseReason.UserClosing ? Laerdal.Events.Models.Enums.AppEndCause.UserExit : Laerdal.Events.Models.Enums.AppEndCause.UnexpectedExit;
 
-				hasReportedCloseEvent = true;
-				Lleap.EventHub.Handler.Services.LleapEventHubHandler.LleapEventHubHandlerService.Instance(null).SendApplicationSessionEndEventAsync(eventCause).Wait(configTimeouts.WebRequestTimeoutMs);
+					hasReportedCloseEvent = true;
+					Lleap.EventHub.Handler.Services.LleapEventHubHandler.LleapEventHubHandlerService.Instance(null).SendApplicationSessionEndEventAsync(eventCause).Wait(configTimeouts.WebRequestTimeoutMs);
+				}
 				// This runs even after an exception, so the application always exits.
 				Application.Exit();
 			}

@@ -11,5 +11,7 @@ done
 if [ -f tests/MyVoiceConfTest.Tests.csproj ]; then
     dotnet build tests/MyVoiceConfTest.Tests.csproj -nologo -v q -clp:ErrorsOnly
     runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-    xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/MyVoiceConfTest.Tests.dll -noshadow -parallel none
+    xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" bin/MyVoiceConfTest.Tests.dll -noshadow -parallel none | tee bin/tests.log
+    # The runner's summary as a plain "N passed, N failed" line.
+    sed -nE 's/.*Total: ([0-9]+), Errors: ([0-9]+), Failed: ([0-9]+), Skipped: ([0-9]+).*/echo "$((\1-\2-\3-\4)) passed, $((\2+\3)) failed"/p' bin/tests.log | sh
 fi

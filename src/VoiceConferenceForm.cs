@@ -152,7 +152,12 @@ namespace MyVoiceConfTest
 			ShowStatistics();
 			btnForm = new ButtonsForm(this);
 			btnForm.MdiParent = this;
-			btnForm.Show();
+			// Under Mono an MDI child shown before its parent stays pending, and hiding it then is
+			// lost, so SetUpAsManikin below could not hide it: a manikin station never shows it.
+			if (!vM.mIsManikin)
+			{
+				btnForm.Show();
+			}
 			btnForm.Location = getEmptyChannelLocation();
 			masterSpeaker = vM.masterSpeaker;
 			masterMicrophone = vM.Mic;
@@ -1277,7 +1282,7 @@ namespace MyVoiceConfTest
 				// This undoes the 18-pixel widening that createChannelWindow applies when a
 				// channel is added while four are active. The count is MDI children minus the
 				// buttons form, taken before anything is closed.
-				if (base.MdiChildren.Length - 1 == 4)
+				if (base.MdiChildren.Length - 1 == 5)
 				{
 					Width -= 18;
 				}
@@ -1305,7 +1310,7 @@ namespace MyVoiceConfTest
 			ClientWarningManager.@get().reportTrace("removeChannel" + cName);
 			lock (this)
 			{
-				if (base.MdiChildren.Length - 1 == 4)
+				if (base.MdiChildren.Length - 1 == 5)
 				{
 					Width -= 18;
 				}
@@ -1737,6 +1742,15 @@ namespace MyVoiceConfTest
 		}
 		private void VoiceConferenceForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			// Application.Exit below raises FormClosing on this form again. Mono's Application.Exit,
+			// unlike .NET's, has no guard against being re-entered, so the two would call each other
+			// until the stack overflows. The shutdown runs once: the nested close is refused, which
+			// ends that Application.Exit at once, and the close under way ends the application.
+			if (hasReportedCloseEvent)
+			{
+				e.Cancel = true;
+				return;
+			}
 			try
 			{
 				int num = 0;

@@ -143,11 +143,19 @@ namespace VoiceConf
 
         // ---- channels ----
 
+        /// <summary>The channel of a connected manikin station holds that station, and the change is reported as a connection would be.</summary>
         public void addChannel(string name, Dictionary<string, Attendee> attendees)
         {
+            ClientInfo manikin = null;
             lock (sync)
+            {
                 channels[name] = attendees;
+                if (!attendees.ContainsKey(name) && connectedManikins.Contains(name) && aliveManikins.TryGetValue(name, out manikin))
+                    attendees[name] = new Attendee(name, 1, "Manikin", manikin.IP);
+            }
             Announce();
+            if (manikin != null)
+                Task.Run(() => channelDelegate?.Invoke());
         }
 
         /// <summary>A copy of the table; the attendee dictionaries are the live ones.</summary>
@@ -250,10 +258,11 @@ namespace VoiceConf
                     channelNumbers[number] = false;
         }
 
+        /// <summary>The channels registered with addChannel; a number taken for a window not yet registered does not count.</summary>
         public int GetNumberOfActiveChannels()
         {
             lock (sync)
-                return channelNumbers.Count(taken => taken);
+                return channels.Count;
         }
 
         public void setActiveChannel(string name) { activeChannel = name; }
@@ -675,7 +684,7 @@ namespace VoiceConf
 
         public void DumpInfo()
         {
-            StringBuilder text = new StringBuilder("Channels (active: " + activeChannel + ", type " + currentChannelType + ", numbers in use " + GetNumberOfActiveChannels() + "):");
+            StringBuilder text = new StringBuilder("Channels (active: " + activeChannel + ", type " + currentChannelType + ", active channels " + GetNumberOfActiveChannels() + "):");
             lock (sync)
             {
                 foreach (KeyValuePair<string, Dictionary<string, Attendee>> channel in channels)

@@ -1815,7 +1815,7 @@ namespace MyVoiceConfTest
 					Lleap.EventHub.Handler.Services.LleapEventHubHandler.LleapEventHubHandlerService.Instance(null).SendApplicationSessionEndEventAsync(eventCause).Wait(configTimeouts.WebRequestTimeoutMs);
 				}
 				// This runs even after an exception, so the application always exits.
-				if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();
+				Application.Exit();
 			}
 		}
 		public void emptyChannelButton_Click(object sender, EventArgs e)

@@ -1,4 +1,4 @@
-// Stand-in for the Lleap/Laerdal common libraries: config store, event hub client (events go to
+// Stand-in for the shared application libraries: config store, event hub client (events go to
 // a local file instead of the remote hub) and the base form that reports control clicks.
 using System;
 using System.Configuration;

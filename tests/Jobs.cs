@@ -422,7 +422,9 @@ public class Jobs
             H.Run(s =>
             {
                 long start = H.Length(shown);
+                // One viewer at a time: two starting together may append over each other's line.
                 H.Key(Keys.F1);
+                H.Wait(() => H.Tail(shown, start).Split('\n').Length > 1, "the documentation viewer", 20000);
                 s.Menu("helpToolStripMenuItem4");
                 H.Wait(() => H.Tail(shown, start).Split('\n').Length > 2, "the documentation viewer", 20000);
                 Assert.Equal("doc=voiceConferenceHelp\ndoc=voiceConferenceHelp\n", H.Tail(shown, start));

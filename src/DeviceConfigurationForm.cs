@@ -22,10 +22,7 @@ namespace MyVoiceConfTest
             selectDevice(outputComboBox, config.outputDevice);
             selectDevice(audioRouteComboBox, config.audioRouteOutputDevice);
             panComboBox.Items.AddRange(Enum.GetNames(typeof(DevicePan.Pan)));
-            if (config.audioRouteDevicePan != null)
-            {
-                panComboBox.SelectedItem = config.audioRouteDevicePan.PanString;
-            }
+            panComboBox.SelectedItem = config.audioRouteDevicePan.PanString;
             audioRouteCheckBox.Checked = config.EnableAudioRoute;
             virtualManikinCheckBox.Checked = config.IsVirtualManikin;
         }
@@ -41,40 +38,29 @@ namespace MyVoiceConfTest
             }
         }
 
-        // True when a device is chosen and it is not the one set now.
-        private static bool changed(ComboBox box, AudioDevice current)
-        {
-            AudioDevice chosen = box.SelectedItem as AudioDevice;
-            return chosen != null && (current == null || !chosen.Guid().Equals(current.Guid()));
-        }
-
+        // The configuration calls its change handlers only for values that really change.
         private void okButton_Click(object sender, EventArgs e)
         {
-            if (changed(inputComboBox, m_Config.inputDevice))
+            if (inputComboBox.SelectedItem != null)
             {
                 m_Config.inputDevice = (AudioDevice)inputComboBox.SelectedItem;
             }
-            if (changed(outputComboBox, m_Config.outputDevice))
+            if (outputComboBox.SelectedItem != null)
             {
                 m_Config.outputDevice = (AudioDevice)outputComboBox.SelectedItem;
             }
-            if (changed(audioRouteComboBox, m_Config.audioRouteOutputDevice))
+            if (audioRouteComboBox.SelectedItem != null)
             {
                 m_Config.audioRouteOutputDevice = (AudioDevice)audioRouteComboBox.SelectedItem;
             }
+            // Written only when changed: an unset pan lets the SimMan setup choose Right.
             string pan = panComboBox.SelectedItem as string;
-            if (pan != null && m_Config.audioRouteDevicePan != null && pan != m_Config.audioRouteDevicePan.PanString)
+            if (pan != null && pan != m_Config.audioRouteDevicePan.PanString)
             {
                 m_Config.audioRouteDevicePan.PanString = pan;
             }
-            if (audioRouteCheckBox.Checked != m_Config.EnableAudioRoute)
-            {
-                m_Config.EnableAudioRoute = audioRouteCheckBox.Checked;
-            }
-            if (virtualManikinCheckBox.Checked != m_Config.IsVirtualManikin)
-            {
-                m_Config.IsVirtualManikin = virtualManikinCheckBox.Checked;
-            }
+            m_Config.EnableAudioRoute = audioRouteCheckBox.Checked;
+            m_Config.IsVirtualManikin = virtualManikinCheckBox.Checked;
             Close();
         }
     }

@@ -405,6 +405,9 @@ public class Jobs
     {
         bool finished = false;
         s.VM.PlayFinished += x => finished = true;
+        // Mono's file dialog falls back to the desktop folder when the folder it remembers is gone,
+        // and then refuses every name unless that folder exists.
+        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
         using (new Dialogs(f => Dialogs.Open(f, H.Wav(200))))
             s.Menu("playFileLocallyToolStripMenuItem");
         H.Wait(() => finished, "the end of the file");

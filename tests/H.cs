@@ -134,13 +134,24 @@ static class H
         KeyboardListener.Instance.PreFilterMessage(ref m);
     }
 
-    // The key with Ctrl held, as far as Mono's keyboard state (Control.ModifierKeys) goes.
-    public static void CtrlKey(Keys key)
+    // The key with Ctrl held, as far as Mono's keyboard state (Control.ModifierKeys) goes; given a
+    // window, the key reaches it as Mono's message loop hands it on: the message filters, then its own keys.
+    public static void CtrlKey(Keys key, Control to = null)
     {
         object driver = Get<object>(typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI"), "driver");
         byte[] state = Get<byte[]>(Get<object>(driver.GetType(), "Keyboard"), "key_state_table");
         state[(int)Keys.ControlKey] = 0x80;
-        try { Key(key); }
+        try
+        {
+            if (to == null)
+                Key(key);
+            else
+            {
+                Message m = Message.Create(to.Handle, 0x100, (IntPtr)(int)key, IntPtr.Zero);
+                if (!(bool)typeof(Application).GetMethod("FilterMessage", All).Invoke(null, new object[] { m }))
+                    to.PreProcessControlMessage(ref m);
+            }
+        }
         finally { state[(int)Keys.ControlKey] = 0; }
     }
 

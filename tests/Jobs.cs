@@ -451,7 +451,9 @@ public class Jobs
     [Fact]
     public void J24_Dumps() => H.Run(s =>
     {
-        Assert.Contains("Connection status of " + Me, H.Logged(() => H.CtrlKey(Keys.F4)));
+        ChannelForm c = s.NewChannel();
+        Assert.Contains("Connection status of " + Me, H.Logged(() => H.CtrlKey(Keys.F4, c)));
+        Assert.Same(c, Assert.Single(s.Channels));
         object before = H.Get<ArrayList>(s.F, "guiManikinList");
         H.CtrlKey(Keys.F3);
         Assert.NotSame(before, H.Get<ArrayList>(s.F, "guiManikinList"));

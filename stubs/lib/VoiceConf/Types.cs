@@ -226,7 +226,9 @@ namespace VoiceConf
         {
             if (m.Msg == WM_KEYDOWN || m.Msg == WM_KEYUP)
                 s_KeyEventHandler?.Invoke(this, new UniversalKeyEventArgs(m.Msg, (ushort)m.WParam.ToInt64()));
-            return false;
+            // Ctrl+F4 (the connection dump) stops here: Mono's MDI would close the active channel
+            // window with it, which Windows does not do for a child without a control box.
+            return m.Msg == WM_KEYDOWN && (Keys)m.WParam.ToInt64() == Keys.F4 && Control.ModifierKeys == Keys.Control;
         }
 
         public class UniversalKeyEventArgs : EventArgs

@@ -275,6 +275,11 @@ public class Jobs
     [Fact]
     public void J16_ConnectManually() => H.Run(s =>
     {
+        s.VM.getDeviceConfiguration().EnableAudioRoute = true;
+        // What the engine works out on the thread pool waits behind these until the wait message is up.
+        TaskCompletionSource<bool> waitShown = new TaskCompletionSource<bool>();
+        for (int i = 0; i < 100; i++)
+            ThreadPool.QueueUserWorkItem(_ => waitShown.Task.Wait());
         string address = "";
         using (Dialogs d = new Dialogs(f =>
         {
@@ -284,7 +289,15 @@ public class Jobs
                 H.Get<Button>(f, "ConnectButton").PerformClick();
             }
             else
+            {
+                // The wait message stays up until the connection has switched audio routing off.
+                if (address.Length > 0)
+                {
+                    waitShown.SetResult(true);
+                    H.Pump(() => !s.VM.getDeviceConfiguration().EnableAudioRoute);
+                }
                 f.Close();
+            }
         }))
         {
             s.Menu("connectManuallyToolStripMenuItem");
@@ -294,9 +307,9 @@ public class Jobs
             H.Wait(() => d.Seen.Count == 4, "the wait message");
             Assert.EndsWith("|Please wait some seconds before connection occurs", d.Seen[3]);
         }
-        H.Wait(() => s.Channels.Count == 1, "the manikin channel", 10000);
-        Assert.Equal(ChannelType.LOCAL_MANIKIN, s.Channels[0].ChannelType);
-        Assert.True(s.Channels[0].m_OnOffChecked);
+        H.Wait(() => s.Channels.Any(c => c.ChannelType == ChannelType.LOCAL_MANIKIN), "the manikin channel", 10000);
+        // The audio routing channel is gone.
+        Assert.True(Assert.Single(s.Channels).m_OnOffChecked);
         Assert.Equal("127.0.0.1;", ConfigManager.sGet().ManualConnectAddresses);
     });
 

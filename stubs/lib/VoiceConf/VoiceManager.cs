@@ -656,25 +656,23 @@ namespace VoiceConf
                 MessageEvent?.Invoke(new KeyValuePair<string, string>("CAI_State", status.ToString()));
         }
 
-        /// <summary>Looks the host name of ip up in the background and calls back (host, ip) on the form's thread.</summary>
+        /// <summary>Looks the host name of ip up and calls back (host, ip) on the form's thread, queued ahead
+        /// of the caller's wait message: under Mono a channel window cannot be closed while a message box is up.</summary>
         public void RequestManualConnection(string ip, HostIpCallback callback)
         {
-            Task.Run(() =>
+            string host = ip;
+            try
             {
-                string host = ip;
-                try
-                {
-                    host = Dns.GetHostEntry(ip).HostName;
-                }
-                catch (Exception)
-                {
-                }
-                Form form = VoiceConfForm;
-                if (form != null && form.IsHandleCreated && !form.IsDisposed)
-                    form.BeginInvoke(callback, host, ip);
-                else
-                    callback(host, ip);
-            });
+                host = Dns.GetHostEntry(ip).HostName;
+            }
+            catch (Exception)
+            {
+            }
+            Form form = VoiceConfForm;
+            if (form != null && form.IsHandleCreated && !form.IsDisposed)
+                form.BeginInvoke(callback, host, ip);
+            else
+                callback(host, ip);
         }
 
         public void forceDisplayManikinConnections()

@@ -22,6 +22,7 @@ namespace MyVoiceConfTest
         public const UInt32 GENERIC_WRITE = (0x40000000);
         public const UInt32 OPEN_EXISTING = 3;
         public const UInt32 FILE_FLAG_OVERLAPPED = (0x40000000);
+        public const int ERROR_PIPE_CONNECTED = 535;
 
         public const int BUFFER_SIZE = 4096;
 
@@ -110,6 +111,10 @@ namespace MyVoiceConfTest
                 ClientWarningManager.get().reportTrace("Connecting to pipe. PipeName=" + PipeName);
 
                 int success = ConnectNamedPipe(clientHandle, IntPtr.Zero);
+                // A client that connected between CreateNamedPipe and ConnectNamedPipe is
+                // reported as ERROR_PIPE_CONNECTED: it is connected all the same.
+                if (success == 0 && Marshal.GetLastWin32Error() == ERROR_PIPE_CONNECTED)
+                    success = 1;
 
                 ClientWarningManager.get().reportTrace("Connect to pipe returned. PipeName=" + PipeName);                
 
@@ -117,16 +122,18 @@ namespace MyVoiceConfTest
                 if (success == 0)
                 {
                     ClientWarningManager.get().reportError("Connect to pipe failed. PipeName=" + PipeName);
+                    clientHandle.Close();
                     Thread.Sleep(1000);  // wait a second
                     continue;
                 }
 
                 ClientWarningManager.get().reportTrace("Connect to pipe successfull. PipeName=" + PipeName);
 
-                // The stream is created later on the read thread, so a client can be in the list
-                // before its stream exists.
+                // The stream exists before the client joins the list, so every broadcast can
+                // write to it. isAsync true matches the overlapped flag the handle was created with.
                 Client client = new Client();
                 client.handle = clientHandle;
+                client.stream = new FileStream(clientHandle, FileAccess.ReadWrite, BUFFER_SIZE, true);
 
                 lock (clients)
                     clients.Add(client);
@@ -163,6 +170,7 @@ namespace MyVoiceConfTest
                 return;
             }
 
+            stream = new FileStream(handle, FileAccess.ReadWrite, BUFFER_SIZE, true);
             Connected = true;
 
             readThread = new Thread(new ThreadStart(Read));
@@ -178,26 +186,26 @@ namespace MyVoiceConfTest
         private void Read(object clientObj)
         {
             Client client = (Client)clientObj;
-            // isAsync true matches the overlapped flag the handle was created with.
-            client.stream = new FileStream(client.handle, FileAccess.ReadWrite, BUFFER_SIZE, true);
             Read(client.stream);
 
-            if (client.handle != null && !client.handle.IsClosed)
-            {
-                DisconnectNamedPipe(client.handle);
-                client.handle.Close();
-            }
-
-            if (client.stream != null)
-                client.stream.Close();
-
+            // Stop clears these fields under the same lock.
             lock (clients)
+            {
+                if (client.handle != null && !client.handle.IsClosed)
+                {
+                    DisconnectNamedPipe(client.handle);
+                    client.handle.Close();
+                }
+
+                if (client.stream != null)
+                    client.stream.Close();
+
                 clients.Remove(client);
+            }
         }
 
         private void Read()
         {
-            stream = new FileStream(handle, FileAccess.ReadWrite, BUFFER_SIZE, true);
             Read(stream);
             if (handle != null)
                 handle.Close();
@@ -210,6 +218,8 @@ namespace MyVoiceConfTest
         {
             // Two spare bytes let the terminator be added after a full 4096-byte read.
             byte[] readBuffer = new byte[BUFFER_SIZE + 2];
+            // A packet cut off by the end of a read, waiting for the rest.
+            string pending = "";
 
             for (; ; )
             {
@@ -250,7 +260,8 @@ namespace MyVoiceConfTest
 
                 if (MessageReceived != null)
                 {
-                    string receivedMessage = Encoding.Unicode.GetString(readBuffer, 0, bytesRead);
+                    string receivedMessage = pending + Encoding.Unicode.GetString(readBuffer, 0, bytesRead);
+                    pending = "";
                     // Splitting removes the marker, so it is added back to each piece.
                     // RemoveEmptyEntries drops the empty piece before the first marker. This
                     // relies on every serialized packet starting with "<Msg Id=".
@@ -261,9 +272,14 @@ namespace MyVoiceConfTest
                         receivedListOfMessages[i] = "<Msg Id=" + receivedListOfMessages[i];
                         PipeMessagePacket packet = PipeMessagePacket.DeserializeMessage(Encoding.Unicode.GetBytes( receivedListOfMessages[i]) );
 
-                        // The client argument is always null here, even in server mode.
-                        if (packet != null)
-                            MessageReceived(this, null, packet);
+                        // In byte mode a read can end inside the last packet (or in the marker after
+                        // it), which then does not parse. It is read on with the next read.
+                        if (packet == null && i == receivedListOfMessages.Length - 1)
+                            pending = receivedListOfMessages[i].TrimEnd('\0');
+                        // The client argument is always null here, even in server mode. Stop can
+                        // clear the handler at any time.
+                        else if (packet != null)
+                            MessageReceived?.Invoke(this, null, packet);
                         else
                             ClientWarningManager.get().reportError("Error parsing message" + Environment.NewLine + receivedMessage);
                     }

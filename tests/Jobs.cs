@@ -119,13 +119,15 @@ public class Jobs
     public void J07_SeveralPacketsInOneReadAreAllHandled() => H.Run(s =>
     {
         string wire = Path.GetTempFileName();
-        File.WriteAllBytes(wire, H.Packet("Volume", "40").SerializePacket().Concat(H.Packet("Params").SerializePacket()).ToArray());
+        // The first packet is longer than one read.
+        File.WriteAllBytes(wire, new[] { H.Packet("Params", new string('x', 3000)), H.Packet("Volume", "40"), H.Packet("Params") }
+            .SelectMany(p => p.SerializePacket()).ToArray());
         using (FileStream read = File.OpenRead(wire))
         {
             Task t = Task.Run(() => H.Call(s.FilePipe, "Read", read));
             H.Wait(() => t.IsCompleted, "the read");
         }
-        Assert.Equal("Ack Volume\nAck Params", s.Said());
+        Assert.Equal("Ack Params\nAck Volume\nAck Params", s.Said());
         new WaveLib.MixerLib.Speaker().GetMasterSpeakerVolume(out uint volume);
         Assert.Equal(40u, volume);
     });

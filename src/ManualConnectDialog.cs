@@ -75,9 +75,9 @@ namespace MyVoiceConfTest
 		private void ConnectButton_Click(object sender, EventArgs e)
 		{			
 			string ip = IPAddressComboBox.Text;
-			// ResultIP keeps the raw text and ResultHost the resolved form.
-			ResultIP = ip;
-			ResultHost = ResolveHostName(ip);
+			// ResultHost keeps the raw text and ResultIP the resolved form.
+			ResultHost = ip;
+			ResultIP = ResolveHostName(ip);
 			DialogResult = DialogResult.OK;
 			Close();
 		}

@@ -304,7 +304,7 @@ public class Jobs
         {
             s.Menu("connectManuallyToolStripMenuItem");
             Assert.EndsWith("|The given hostname/IP address is not valid", d.Seen.Last());
-            address = "127.0.0.1";
+            address = "localhost";
             s.Menu("connectManuallyToolStripMenuItem");
             H.Wait(() => d.Seen.Count == 4, "the wait message");
             Assert.EndsWith("|Please wait some seconds before connection occurs", d.Seen[3]);
@@ -312,7 +312,9 @@ public class Jobs
         H.Wait(() => s.Channels.Any(c => c.ChannelType == ChannelType.LOCAL_MANIKIN), "the manikin channel", 10000);
         // The audio routing channel is gone.
         Assert.True(Assert.Single(s.Channels).m_OnOffChecked);
-        Assert.Equal("127.0.0.1;", ConfigManager.sGet().ManualConnectAddresses);
+        Assert.True(s.VM.GetPreferredIP("localhost", out string ip));
+        Assert.Equal("127.0.0.1", ip);
+        Assert.Equal("localhost;", ConfigManager.sGet().ManualConnectAddresses);
     });
 
     [Fact]

@@ -608,14 +608,13 @@ namespace MyVoiceConfTest
                 identifiedAttendee = false;
                 foreach (ListViewItem itemBeingDisplayed in this.channelFormAttendeesListView.Items)
                 {
-                    // Listed items are matched through the dictionary from the trivial name in
-                    // their Tag to the network name. Items whose Tag is null get an empty network
-                    // name.
-                    string itemsKey = (string)itemBeingDisplayed.SubItems[0].Tag;
+                    // Listed items are matched through the dictionary from the trivial name they
+                    // show to the network name, which is kept in lower case.
+                    string itemsKey = itemBeingDisplayed.SubItems[0].Text;
                     string items_net = "";
                     if (itemsKey != null)
                         networkTrivialNameDictionary.TryGetValue(itemsKey.ToLower(), out items_net);
-                    if (items_net == item.Text)
+                    if (item.Text.Equals(items_net, StringComparison.OrdinalIgnoreCase))
                     {
                         identifiedAttendee = true;
                         break;
@@ -1092,6 +1091,9 @@ namespace MyVoiceConfTest
 				networkName = networkTrivialNameDictionary[selectedListViewItem.Text];
             if (changeAttendeeName.ShowDialog() == DialogResult.OK)
             {
+				// A name that another attendee goes by is refused: the row keeps its name.
+				if (networkTrivialNameDictionary.TryGetValue(changeAttendeeName.changeAttendeeNameFormNewAttendeeNameTextBox.Text, out string otherNetworkName) && !otherNetworkName.Equals(networkName, StringComparison.OrdinalIgnoreCase))
+					return;
                 selectedListViewItem.Text = changeAttendeeName.changeAttendeeNameFormNewAttendeeNameTextBox.Text;
 
 				if(networkTrivialNameDictionary.ContainsKey(originalName))

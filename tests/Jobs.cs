@@ -24,12 +24,12 @@ public class Jobs
 {
     static readonly string Me = ConfigManager.MachineName;
 
-    // An instructor station "PEER" in the channel, as the engine reports it.
-    static ListViewItem AddPeer(Station s, ChannelForm c)
+    // An instructor station ("PEER") in the channel, as the engine reports it.
+    static ListViewItem AddPeer(Station s, ChannelForm c, string name = "PEER")
     {
-        s.VM.updateChannelAttendee(c.m_ChannelName, "PEER", 1, "Instructor", "127.0.0.2", "test");
+        s.VM.updateChannelAttendee(c.m_ChannelName, name, 1, "Instructor", "127.0.0.2", "test");
         H.Call(s.F, "updateChannels");
-        return c.channelFormAttendeesListView.Items.Cast<ListViewItem>().First(i => i.Text == "PEER");
+        return c.channelFormAttendeesListView.Items.Cast<ListViewItem>().First(i => i.Text == name);
     }
 
     [Fact]
@@ -196,19 +196,31 @@ public class Jobs
     {
         ChannelForm c = s.NewChannel();
         ListViewItem peer = AddPeer(s, c);
-        peer.Focused = true;
+        string name = "Bob";
+        void Rename(ListViewItem row)
+        {
+            row.Focused = true;
+            H.Call(c, "m_AttendeesListView_MouseDoubleClick", c.channelFormAttendeesListView, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+        }
         using (Dialogs d = new Dialogs(f =>
         {
-            ((ChangeAttendeeName)f).changeAttendeeNameFormNewAttendeeNameTextBox.Text = "Bob";
+            ((ChangeAttendeeName)f).changeAttendeeNameFormNewAttendeeNameTextBox.Text = name;
             H.Get<Button>(f, "changeAttendeeNameFormOKButton").PerformClick();
         }))
         {
-            H.Call(c, "m_AttendeesListView_MouseDoubleClick", c.channelFormAttendeesListView, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+            Rename(peer);
             Assert.Single(d.Seen);
+            Assert.Equal("Bob", peer.Text);
+            Assert.Equal("peer", H.Get<Dictionary<string, string>>(c, "networkTrivialNameDictionary")["Bob"], true);
+            Assert.True((bool)H.Call(c, "IsConnectedTo", "PEER"));
+            // A name that another attendee goes by is refused.
+            ListViewItem other = AddPeer(s, c, "PEER2");
+            name = "bob";
+            Rename(other);
+            Assert.Equal(2, d.Seen.Count);
+            Assert.Equal("PEER2", other.Text);
+            Assert.Equal("peer", H.Get<Dictionary<string, string>>(c, "networkTrivialNameDictionary")["Bob"], true);
         }
-        Assert.Equal("Bob", peer.Text);
-        Assert.Equal("peer", H.Get<Dictionary<string, string>>(c, "networkTrivialNameDictionary")["Bob"], true);
-        Assert.True((bool)H.Call(c, "IsConnectedTo", "PEER"));
     });
 
     [Fact]

@@ -1846,13 +1846,17 @@ namespace MyVoiceConfTest
 			updateGuiCallback();
 			updateChannelsCallback();
 			// The command line is parsed as, for example, /Setup=Mode:IA;Host:SIM01, giving mode
-			// "IA" and host "SIM01". The mode ends at the first ';' after "Mode:" and the host
-			// runs to the end of the command line, so Host: must come last.
+			// "IA" and host "SIM01". The mode ends at the first ';' after "Mode:", if any, and the
+			// host runs to the end of the command line, so Host: must come last. A mode that needs
+			// no host can come alone, as /Setup=Mode:SOM.
 			if (Environment.CommandLine.Contains("/Setup="))
 			{
 				string text = Environment.CommandLine.Substring(Environment.CommandLine.IndexOf("/Setup=") + "/Setup=".Length);
 				string text2 = text.Substring(text.IndexOf("Mode:") + "Mode:".Length);
-				text2 = text2.Substring(0, text2.IndexOf(";"));
+				if (text2.Contains(";"))
+				{
+					text2 = text2.Substring(0, text2.IndexOf(";"));
+				}
 				string text3 = text.Substring(text.IndexOf("Host:") + "Host:".Length);
 				PipeMessagePacket message = new PipeMessagePacket
 				{

@@ -93,6 +93,8 @@ public class Jobs
         Assert.Null(exit);
         Assert.Contains("VcaPipeMessage::Receive: Setup;IA;SIM01;", log);
         Assert.True(log.IndexOf("mDNSForVCA initialized") < log.IndexOf("VcaPipeMessage::Receive"));
+        // A mode that needs no host, given alone.
+        Assert.Contains("VcaPipeMessage::Receive: Setup;SOM;", H.Exe("/Setup=Mode:SOM", "VcaPipeMessage::Receive", out exit));
     }
 
     [Fact]

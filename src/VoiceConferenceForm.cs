@@ -242,7 +242,7 @@ namespace MyVoiceConfTest
 						pipeMessagePacket.Id = msg.Key;
 						pipeMessagePacket.Revision = "0";
 						pipeMessagePacket.Value = msg.Value;
-						filePipeServer.SendMessage(pipeMessagePacket);
+						livePipeServer.SendMessage(pipeMessagePacket);
 					}
 				}
 				catch (Exception e)
@@ -494,7 +494,7 @@ namespace MyVoiceConfTest
 					}
 					else
 					{
-						filePipeServer.SendNack(msg.Id, "Missing value.");
+						server?.SendNack(msg.Id, "Missing value.");
 					}
 					break;
 				case "OpenMicToSpeaker":
@@ -505,7 +505,7 @@ namespace MyVoiceConfTest
 					}
 					else
 					{
-						filePipeServer.SendNack(msg.Id, "Missing value.");
+						server?.SendNack(msg.Id, "Missing value.");
 					}
 					break;
 				case "SessionReady":
@@ -2222,6 +2222,7 @@ namespace MyVoiceConfTest
 		}
 		public void AdjustAudioRoutingSpecialEffects()
 		{
+			var currTopMost = this.TopMost;
 			try
 			{
 				if (Properties.Settings.Default.ShowSoundDeviceIssueMessagebox)
@@ -2243,10 +2244,10 @@ namespace MyVoiceConfTest
 					}
 					if (deviceConfiguration.outputDevice != null && ChangeSoundSettings.Program.HasEffects(deviceConfiguration.audioRouteOutputDevice.Guid(), audioDeviceList))
 					{
-						var currTopMost = this.TopMost;
 						this.BringToFront();
 						// The form is held topmost while asking, so the question appears above
-						// other windows. The previous setting is restored afterwards.
+						// other windows. The previous setting is restored afterwards, also when
+						// the tool cannot start.
 						this.TopMost = true;
 						var result = MessageBox.Show(this, Properties.Resources.SoundEffectsInformation, Properties.Resources.SoundEffectsInformationTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
 						if (result == DialogResult.Yes)
@@ -2274,11 +2275,17 @@ namespace MyVoiceConfTest
 							Properties.Settings.Default.ShowSoundDeviceIssueMessagebox = false;
 							Properties.Settings.Default.Save();
 						}
-						this.TopMost = currTopMost;
 					}
 				}
 			}
-			catch { }
+			catch (Exception e)
+			{
+				ClientWarningManager.@get().reportException(e, "AdjustAudioRoutingSpecialEffects");
+			}
+			finally
+			{
+				this.TopMost = currTopMost;
+			}
 		}
 		protected override void Dispose(bool disposing)
 		{

@@ -95,7 +95,8 @@ public class Rules
     {
         s.Send(H.Packet("SessionReady"));
         s.Send(H.Packet("Setup", mode: "VS2", host: "127.0.0.1"));
-        Assert.Equal("Ack SessionReady\nAck Setup\nCAI_State ONLINE", s.Said());
+        Assert.Equal("Ack SessionReady\nAck Setup", s.Said());
+        Assert.Equal("CAI_State ONLINE", s.Said(s.LivePipe));
         Assert.Equal(ChannelType.LINK_BOX, s.Channels.Single().ChannelType);
     });
 

@@ -197,11 +197,10 @@ namespace MyVoiceConfTest
 			vM.setChannelUpdateDelegate(listenForChannelUpdates);
 			vM.setLinkBoxPacketReceivedDelegate(listenForLinkBoxPackets);
 			vM.setReEvaluateBonjourDataDelegate(ReEvaluateBonjourData);
-			// Combining with a null field yields just the new delegate.
-			refreshInstructorListCallback = (GUICallback)Delegate.Combine(refreshInstructorListCallback, new GUICallback(displayAttendees));
-			refreshManikinListCallback = (GUICallback)Delegate.Combine(refreshManikinListCallback, new GUICallback(refreshManikinList));
-			updateGuiCallback = (GUICallback)Delegate.Combine(updateGuiCallback, new GUICallback(updateGui));
-			updateChannelsCallback = (GUICallback)Delegate.Combine(updateChannelsCallback, new GUICallback(updateChannels));
+			refreshInstructorListCallback += displayAttendees;
+			refreshManikinListCallback += refreshManikinList;
+			updateGuiCallback += updateGui;
+			updateChannelsCallback += updateChannels;
 			vM.startNetwork();
 
 			configForm.setSoundQuality(CM.SoundQualitySetting);
@@ -247,32 +246,32 @@ namespace MyVoiceConfTest
 				}
 				catch (Exception e)
 				{
-					ClientWarningManager.@get().addDataToLocalLog(e.ToString());
+					ClientWarningManager.get().addDataToLocalLog(e.ToString());
 				}
 			};
 			vM.PlayFinished += vM_PlayFinished;
 			vM.startRecording(recording: false, lineTest: false, enableNotification: true);
 			if (CM.startMinimized)
 			{
-				base.WindowState = FormWindowState.Minimized;
+				WindowState = FormWindowState.Minimized;
 			}
 			WavHandler.StartClearingAudioConversionFolder();
 
 			// The handlers are attached before Init, so traces and updates raised during start-up
 			// are not missed. If discovery fails to start, this is traced and the form continues
 			// without it.
-			mDNSForVCA.@get().TraceAdded += VoiceConferenceForm_TraceAdded;
-			mDNSForVCA.@get().EnableLogging = true;
-			mDNSForVCA.@get().ServiceListUpdated += VoiceConferenceForm_ServiceListUpdated;
+			mDNSForVCA.get().TraceAdded += VoiceConferenceForm_TraceAdded;
+			mDNSForVCA.get().EnableLogging = true;
+			mDNSForVCA.get().ServiceListUpdated += VoiceConferenceForm_ServiceListUpdated;
 			try
 			{
-				mDNSForVCA.@get().Init();
-				mDNSForVCA.@get().StartDiscovery();
-				ClientWarningManager.@get().reportTrace("mDNSForVCA initialized");
+				mDNSForVCA.get().Init();
+				mDNSForVCA.get().StartDiscovery();
+				ClientWarningManager.get().reportTrace("mDNSForVCA initialized");
 			}
 			catch (Exception ex2)
 			{
-				ClientWarningManager.@get().reportTrace("mDNSForVCA failed to initialize: " + ex2.Message);
+				ClientWarningManager.get().reportTrace("mDNSForVCA failed to initialize: " + ex2.Message);
 			}
 			// Fires once after 30 seconds, because the tick stops the timer.
 			acceptAllClientsTimer = new Timer();
@@ -328,7 +327,7 @@ namespace MyVoiceConfTest
 			// is re-evaluated. The timer stops either way.
 			if (!setupReceived)
 			{
-				ClientWarningManager.@get().reportTrace("No setup received within timeout limit. Now accepting all clients");
+				ClientWarningManager.get().reportTrace("No setup received within timeout limit. Now accepting all clients");
 				vM.AcceptRandomClients = true;
 				ReEvaluateBonjourData();
 			}
@@ -357,7 +356,7 @@ namespace MyVoiceConfTest
 			lock (serviceUpdateLock)
 			{
 				bool flag = false;
-				foreach (KeyValuePair<string, VcaServiceItem> service in mDNSForVCA.@get().Services)
+				foreach (KeyValuePair<string, VcaServiceItem> service in mDNSForVCA.get().Services)
 				{
 					// The comparison is case-insensitive. flag records whether the host wanted by
 					// setup was actually discovered.
@@ -388,7 +387,7 @@ namespace MyVoiceConfTest
 						}
 					};
 					vcaServiceItem.Channels = channels;
-					ClientWarningManager.@get().reportTrace("Has preferred IP, adding fake bonjour data. Host: " + HostWantedByIASetup + " IP: " + ip_address);
+					ClientWarningManager.get().reportTrace("Has preferred IP, adding fake bonjour data. Host: " + HostWantedByIASetup + " IP: " + ip_address);
 					vM.ProcessBonjourData("", vcaServiceItem);
 				}
 				// Each instructor on the connect-back list also gets a made-up discovery entry, so
@@ -399,14 +398,14 @@ namespace MyVoiceConfTest
 					vcaServiceItem2.Sender = connectBack.Key;
 					vcaServiceItem2.SenderIp = connectBack.Value;
 					vcaServiceItem2.VcaType = "Instructor";
-					ClientWarningManager.@get().reportTrace("Connecting back, adding fake bonjour data. Host: " + vcaServiceItem2.Sender + " IP: " + vcaServiceItem2.SenderIp);
+					ClientWarningManager.get().reportTrace("Connecting back, adding fake bonjour data. Host: " + vcaServiceItem2.Sender + " IP: " + vcaServiceItem2.SenderIp);
 					vM.ProcessBonjourData("", vcaServiceItem2);
 				}
 			}
 		}
 		private void VoiceConferenceForm_TraceAdded(string msg)
 		{
-			ClientWarningManager.@get().reportTrace(msg);
+			ClientWarningManager.get().reportTrace(msg);
 		}
 		public void ShowStatistics()
 		{
@@ -450,7 +449,7 @@ namespace MyVoiceConfTest
 			HostWantedByIASetup = host;
 			vM.AddPreferredIP(host, ip);
 			vM.AddWantedClient(host);
-			ClientWarningManager.@get().reportTrace("Manual conection created for host '" + host + "' and ip " + ip);
+			ClientWarningManager.get().reportTrace("Manual conection created for host '" + host + "' and ip " + ip);
 		}
 		private void ManualConnect(string host, string ip)
 		{
@@ -460,7 +459,7 @@ namespace MyVoiceConfTest
 				return;
 			}
 			vM.RequestManualConnection(ip, ManualConnectionCreated);
-			ClientWarningManager.@get().reportTrace("Manual connection requested for ip " + ip);
+			ClientWarningManager.get().reportTrace("Manual connection requested for ip " + ip);
 			// Queued, so ManualConnect returns before the message box shows.
 			BeginInvoke(new Action(() =>
 			{
@@ -483,7 +482,7 @@ namespace MyVoiceConfTest
 			// example, ends the command without any ack or nack.
 			try
 			{
-				ClientWarningManager.@get().reportTrace($"VcaPipeMessage::Receive: {msg}");
+				ClientWarningManager.get().reportTrace($"VcaPipeMessage::Receive: {msg}");
 				switch (msg.Id)
 				{
 				case "SetManikinMuted":
@@ -566,8 +565,7 @@ namespace MyVoiceConfTest
 						{
 							vM.getDeviceConfiguration().EnableAudioRoute = false;
 							vM.getDeviceConfiguration().IsVirtualManikin = false;
-							Form[] mdiChildren = base.MdiChildren;
-							foreach (Form form in mdiChildren)
+							foreach (Form form in MdiChildren)
 							{
 								if (form is ChannelForm)
 								{
@@ -584,7 +582,7 @@ namespace MyVoiceConfTest
 									}
 									else
 									{
-										ClientWarningManager.@get().reportTrace("IA Setup - Closing channel: " + channelForm.m_ChannelName);
+										ClientWarningManager.get().reportTrace("IA Setup - Closing channel: " + channelForm.m_ChannelName);
 										channelForm.turnOffChannel();
 										channelForm.closeForm();
 									}
@@ -605,12 +603,11 @@ namespace MyVoiceConfTest
 						// createChannelWindow accepts the local manikin channel that
 						// SetUpAsManikin creates below.
 						iaManikinChannelName = VoiceManager.sGet().localMachineName;
-						Form[] mdiChildren = base.MdiChildren;
-						foreach (Form form2 in mdiChildren)
+						foreach (Form form in MdiChildren)
 						{
-							if (form2 is ChannelForm)
+							if (form is ChannelForm)
 							{
-								((ChannelForm)form2).closeForm();
+								((ChannelForm)form).closeForm();
 							}
 						}
 						ConfigManager.sGet().IsManikin = true;
@@ -728,7 +725,7 @@ namespace MyVoiceConfTest
 			}
 			catch (Exception ex)
 			{
-				ClientWarningManager.@get().reportTrace($"Exception handling pipe message: {ex}");
+				ClientWarningManager.get().reportTrace($"Exception handling pipe message: {ex}");
 			}
 		}
 		private void PlayWavFile(MessagePipe server, PipeMessagePacket msg)
@@ -799,7 +796,8 @@ namespace MyVoiceConfTest
 				PipeMessagePacket pipeMessagePacket = new PipeMessagePacket();
 				pipeMessagePacket.Id = "PlayFinished";
 				pipeMessagePacket.Revision = "0";
-				playFinishedPipe.SendMessage(pipeMessagePacket);			}
+				playFinishedPipe.SendMessage(pipeMessagePacket);
+			}
 		}
 		private void checkLinkBoxConnectionTimer_Tick(object sender, EventArgs e)
 		{
@@ -893,7 +891,7 @@ namespace MyVoiceConfTest
 		{
 			// Called from network threads. InvalidOperationException is swallowed for the case
 			// where the handle is gone between the check and Invoke, or has not been created yet.
-			if (!base.Disposing && !base.IsDisposed && refreshInstructorListCallback != null)
+			if (!Disposing && !IsDisposed && refreshInstructorListCallback != null)
 			{
 				try
 				{
@@ -906,7 +904,7 @@ namespace MyVoiceConfTest
 		}
 		private void listenForManikinUpdates()
 		{
-			if (!base.Disposing && !base.IsDisposed && refreshManikinListCallback != null)
+			if (!Disposing && !IsDisposed && refreshManikinListCallback != null)
 			{
 				try
 				{
@@ -919,7 +917,7 @@ namespace MyVoiceConfTest
 		}
 		private void listenForChannelUpdates()
 		{
-			if (!base.Disposing && !base.IsDisposed && updateChannelsCallback != null)
+			if (!Disposing && !IsDisposed && updateChannelsCallback != null)
 			{
 				try
 				{
@@ -932,7 +930,7 @@ namespace MyVoiceConfTest
 		}
 		private void listenForGuiUpdate()
 		{
-			if (!base.Disposing && !base.IsDisposed && updateGuiCallback != null)
+			if (!Disposing && !IsDisposed && updateGuiCallback != null)
 			{
 				try
 				{
@@ -957,8 +955,7 @@ namespace MyVoiceConfTest
 		}
 		public void turnOffChannelSpeakMode(bool onlyActiveChannel)
 		{
-			Form[] mdiChildren = base.MdiChildren;
-			foreach (Form form in mdiChildren)
+			foreach (Form form in MdiChildren)
 			{
 				if (!(form is ChannelForm))
 				{
@@ -983,8 +980,7 @@ namespace MyVoiceConfTest
 		}
 		private void setMuteManikin(bool muted)
 		{
-			Form[] mdiChildren = base.MdiChildren;
-			foreach (Form form in mdiChildren)
+			foreach (Form form in MdiChildren)
 			{
 				if (form is ChannelForm)
 				{
@@ -1008,11 +1004,9 @@ namespace MyVoiceConfTest
 				linkBoxChannel.enableSpeak(on);
 				return;
 			}
-			Form[] mdiChildren;
 			if (!string.IsNullOrEmpty(iaManikinChannelName))
 			{
-				mdiChildren = base.MdiChildren;
-				foreach (Form form in mdiChildren)
+				foreach (Form form in MdiChildren)
 				{
 					if (form is ChannelForm)
 					{
@@ -1026,15 +1020,14 @@ namespace MyVoiceConfTest
 				}
 				return;
 			}
-			mdiChildren = base.MdiChildren;
-			foreach (Form form2 in mdiChildren)
+			foreach (Form form in MdiChildren)
 			{
-				if (form2 is ChannelForm)
+				if (form is ChannelForm)
 				{
-					ChannelForm channelForm2 = (ChannelForm)form2;
-					if (channelForm2.m_OnOffChecked)
+					ChannelForm channelForm = (ChannelForm)form;
+					if (channelForm.m_OnOffChecked)
 					{
-						channelForm2.enableSpeak(on);
+						channelForm.enableSpeak(on);
 						break;
 					}
 				}
@@ -1044,7 +1037,7 @@ namespace MyVoiceConfTest
 		{
 			try
 			{
-				Form[] mdiChildren = base.MdiChildren;
+				Form[] mdiChildren = MdiChildren;
 				Dictionary<string, Dictionary<string, VoiceConfTypes.Attendee>> channels = vM.getChannels();
 				// The loop runs over a copy with case-insensitive keys, so the table from vM can
 				// change during the loop without breaking the enumeration.
@@ -1092,7 +1085,7 @@ namespace MyVoiceConfTest
 							{
 								if (ConfigManager.logAudioRouting)
 								{
-									ClientWarningManager.@get().reportTrace("updateChannels: createChannelWindow for AttendeeType Instructor with connectedToManikin=false");
+									ClientWarningManager.get().reportTrace("updateChannels: createChannelWindow for AttendeeType Instructor with connectedToManikin=false");
 								}
 								createChannelWindow(ChannelType.LOCAL_INSTRUCTOR, item.Key, value, connectedToManikin: false, visibleCloseButton: true);
 								// At most one new window is created per call. The loop returns
@@ -1104,7 +1097,7 @@ namespace MyVoiceConfTest
 							{
 								if (ConfigManager.logAudioRouting)
 								{
-									ClientWarningManager.@get().reportTrace("updateChannels: createChannelWindow for AttendeeType Manikin with connectedToManikin=true");
+									ClientWarningManager.get().reportTrace("updateChannels: createChannelWindow for AttendeeType Manikin with connectedToManikin=true");
 								}
 								createChannelWindow(ChannelType.LOCAL_MANIKIN, item.Key, value, connectedToManikin: true, visibleCloseButton: true);
 								return;
@@ -1141,8 +1134,7 @@ namespace MyVoiceConfTest
 			// the two add-attendee forms are refreshed.
 			if (vM.mIsManikin && !ConfigManager.manualManikinConnect)
 			{
-				Form[] mdiChildren = base.MdiChildren;
-				foreach (Form form in mdiChildren)
+				foreach (Form form in MdiChildren)
 				{
 					if (form is ChannelForm)
 					{
@@ -1161,8 +1153,7 @@ namespace MyVoiceConfTest
 		}
 		private void removeDisconnectedInstructors(ArrayList disconnectedInstructors)
 		{
-			Form[] mdiChildren = base.MdiChildren;
-			foreach (Form form in mdiChildren)
+			foreach (Form form in MdiChildren)
 			{
 				if (form is ChannelForm)
 				{
@@ -1213,7 +1204,7 @@ namespace MyVoiceConfTest
 				{
 					if (ConfigManager.logSignalling)
 					{
-						ClientWarningManager.@get().reportTrace("refreshManikinList(): do create Manikin channel: " + item);
+						ClientWarningManager.get().reportTrace("refreshManikinList(): do create Manikin channel: " + item);
 					}
 					createChannelWindow(ChannelType.LOCAL_MANIKIN, item, null, connectedToManikin: true, visibleCloseButton: false);
 					if (iaManikinChannelName != null && item == iaManikinChannelName)
@@ -1223,7 +1214,7 @@ namespace MyVoiceConfTest
 				}
 				else if (ConfigManager.logSignalling)
 				{
-					ClientWarningManager.@get().reportTrace("refreshManikinList(): do not create Manikin channel: " + item);
+					ClientWarningManager.get().reportTrace("refreshManikinList(): do not create Manikin channel: " + item);
 				}
 			}
 			guiManikinList = connectedManikins;
@@ -1236,7 +1227,7 @@ namespace MyVoiceConfTest
 			// nested lock in removeChannel does not block on the same thread.
 			lock (this)
 			{
-				Form[] mdiChildren = base.MdiChildren;
+				Form[] mdiChildren = MdiChildren;
 				ChannelForm channelForm = null;
 				for (int i = 0; i < mdiChildren.Length; i++)
 				{
@@ -1248,7 +1239,7 @@ namespace MyVoiceConfTest
 						{
 							removeChannel(item);
 						}
-						ClientWarningManager.@get().reportTrace("removeConnectedMainikinChannels - Closing channel: " + channelForm.m_ChannelName);
+						ClientWarningManager.get().reportTrace("removeConnectedMainikinChannels - Closing channel: " + channelForm.m_ChannelName);
 						channelForm.closeForm();
 					}
 				}
@@ -1259,7 +1250,7 @@ namespace MyVoiceConfTest
 		{
 			lock (this)
 			{
-				Form[] mdiChildren = base.MdiChildren;
+				Form[] mdiChildren = MdiChildren;
 				ChannelForm channelForm = null;
 				for (int i = 0; i < mdiChildren.Length; i++)
 				{
@@ -1282,11 +1273,11 @@ namespace MyVoiceConfTest
 				// This undoes the 18-pixel widening that createChannelWindow applies when a
 				// channel is added while four are active. The count is MDI children minus the
 				// buttons form, taken before anything is closed.
-				if (base.MdiChildren.Length - 1 == 5)
+				if (MdiChildren.Length - 1 == 5)
 				{
 					Width -= 18;
 				}
-				Form[] mdiChildren = base.MdiChildren;
+				Form[] mdiChildren = MdiChildren;
 				ChannelForm channelForm = null;
 				for (int i = 0; i < mdiChildren.Length; i++)
 				{
@@ -1307,14 +1298,14 @@ namespace MyVoiceConfTest
 		}
 		public bool removeChannel(string cName)
 		{
-			ClientWarningManager.@get().reportTrace("removeChannel" + cName);
+			ClientWarningManager.get().reportTrace("removeChannel" + cName);
 			lock (this)
 			{
-				if (base.MdiChildren.Length - 1 == 5)
+				if (MdiChildren.Length - 1 == 5)
 				{
 					Width -= 18;
 				}
-				Form[] mdiChildren = base.MdiChildren;
+				Form[] mdiChildren = MdiChildren;
 				ChannelForm channelForm = null;
 				for (int i = 0; i < mdiChildren.Length; i++)
 				{
@@ -1346,10 +1337,9 @@ namespace MyVoiceConfTest
 		/// </summary>
 		private bool refreshChannelPositions(ChannelForm chform, string channelRemoved)
 		{
-			Form[] mdiChildren = base.MdiChildren;
 			Point point = new Point(0, 0);
 			firstCreatedChannel = null;
-			mdiChildren = base.MdiChildren;
+			Form[] mdiChildren = MdiChildren;
 			int num = 0;
 			for (int i = 0; i < mdiChildren.Length; i++)
 			{
@@ -1415,7 +1405,7 @@ namespace MyVoiceConfTest
 			// channel is created, as ConnectToLinkBox and the SOM setup do.
 			if (!string.IsNullOrEmpty(iaManikinChannelName) && iaManikinChannelName != channelName && channelType != ChannelType.LOCAL_INSTRUCTOR)
 			{
-				ClientWarningManager.@get().reportTrace("Create channel window - not adding channel - return");
+				ClientWarningManager.get().reportTrace("Create channel window - not adding channel - return");
 				return false;
 			}
 			try
@@ -1464,7 +1454,7 @@ namespace MyVoiceConfTest
 						if (ConfigManager.logSignalling)
 						{
 							string message = $"createChannelWindow ChType: {channelType.ToString()} St: {status} Name: {attendee.getName()} NwName: {attendee.getNetworkName()}";
-							ClientWarningManager.@get().reportTrace(message);
+							ClientWarningManager.get().reportTrace(message);
 						}
 						vM.addChannel(channelName, attendees);
 					}
@@ -1472,7 +1462,7 @@ namespace MyVoiceConfTest
 					{
 						if (ConfigManager.logSignalling)
 						{
-							ClientWarningManager.@get().reportTrace("createChannelWindow: ChannelType is LinkBox");
+							ClientWarningManager.get().reportTrace("createChannelWindow: ChannelType is LinkBox");
 						}
 						linkBoxChannel = channelForm;
 						channelForm.channelFormChannelLabel.Text = Translator.resTranslate("ManikinChannel");
@@ -1510,7 +1500,7 @@ namespace MyVoiceConfTest
 					{
 						if (ConfigManager.logSignalling)
 						{
-							ClientWarningManager.@get().reportTrace("createChannelWindow: ChannelType is MANIKIN");
+							ClientWarningManager.get().reportTrace("createChannelWindow: ChannelType is MANIKIN");
 						}
 						channelForm.channelFormChannelLabel.Text = Translator.resTranslate("ManikinChannel");
 						channelForm.m_OnOffChecked = true;
@@ -1552,7 +1542,7 @@ namespace MyVoiceConfTest
 						{
 							if (ConfigManager.logSignalling)
 							{
-								ClientWarningManager.@get().reportTrace("createChannelWindow: ChannelType is INSTRUCTOR");
+								ClientWarningManager.get().reportTrace("createChannelWindow: ChannelType is INSTRUCTOR");
 							}
 							channelForm.channelFormChannelLabel.Text = Translator.resTranslate("InstructorChannel");
 						}
@@ -1577,7 +1567,7 @@ namespace MyVoiceConfTest
 						{
 							if (ConfigManager.logSignalling)
 							{
-								ClientWarningManager.@get().reportTrace("createChannelWindow: ChannelType is AUDIO_ROUTING");
+								ClientWarningManager.get().reportTrace("createChannelWindow: ChannelType is AUDIO_ROUTING");
 							}
 							if (vM.mIsManikin)
 							{
@@ -1594,7 +1584,7 @@ namespace MyVoiceConfTest
 						{
 							if (ConfigManager.logSignalling)
 							{
-								ClientWarningManager.@get().reportTrace("createChannelWindow: ChannelType is VIRTUAL");
+								ClientWarningManager.get().reportTrace("createChannelWindow: ChannelType is VIRTUAL");
 							}
 							channelForm.channelFormChannelLabel.Text = Translator.resTranslate("ManikinChannel");
 							channelForm.m_NameLabel.Text = "Virtual Simulator";
@@ -1622,7 +1612,7 @@ namespace MyVoiceConfTest
 			}
 			catch (Exception ex)
 			{
-				ClientWarningManager.@get().reportException(ex, "ErrorCreatingChannel");
+				ClientWarningManager.get().reportException(ex, "ErrorCreatingChannel");
 				// The error event is awaited for at most WebRequestTimeoutMs before the message
 				// box appears.
 				Lleap.EventHub.Handler.Services.LleapEventHubHandler.LleapEventHubHandlerService.Instance(null).SendGenericLogEventAsync(Laerdal.Events.Models.Enums.LogLevel.Error, ex.Message, ex).Wait(configTimeouts.WebRequestTimeoutMs);
@@ -1754,17 +1744,17 @@ namespace MyVoiceConfTest
 			try
 			{
 				int num = 0;
-				ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
 				num++;
 				reConnectTimer.Enabled = false;
 				reEvaluateBonjourDataTimer.Enabled = false;
 				acceptAllClientsTimer.Enabled = false;
 				checkLinkBoxConnectedTimer.Enabled = false;
-				ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
 				num++;
-				mDNSForVCA.@get().StopDiscovery();
-				mDNSForVCA.@get().Dispose();
-				ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
+				mDNSForVCA.get().StopDiscovery();
+				mDNSForVCA.get().Dispose();
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
 				num++;
 				if (filePipeServer != null)
 				{
@@ -1774,33 +1764,33 @@ namespace MyVoiceConfTest
 				{
 					livePipeServer.Stop();
 				}
-				ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
 				num++;
 				stopAllChannelForms();
-				ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
 				num++;
 				if (StatisticsForm != null)
 				{
 					StatisticsForm.Stop();
 				}
-				ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
 				num++;
 				if (vM != null)
 				{
-					ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
+					ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
 					num++;
 					vM.Stop();
 					// vM is null from here on, and the handlers that check it do nothing.
 					vM = null;
 				}
-				ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
 				num++;
-				ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
 				num++;
 			}
 			catch (Exception arg)
 			{
-				ClientWarningManager.@get().reportTrace($"Error closing down VCA: {arg}");
+				ClientWarningManager.get().reportTrace($"Error closing down VCA: {arg}");
 			}
 			finally
 			{
@@ -1981,56 +1971,55 @@ namespace MyVoiceConfTest
 		}
 		public void createAudioRoutingChannel()
 		{
-			ClientWarningManager.@get().reportTrace("VoiceConferenceForm: Creating Audio Routing channel");
+			ClientWarningManager.get().reportTrace("VoiceConferenceForm: Creating Audio Routing channel");
 			try
 			{
 				createChannelWindow(ChannelType.AUDIO_ROUTING, audioRoutingChannelName, null, connectedToManikin: false, visibleCloseButton: false);
 			}
 			catch (Exception e)
 			{
-				ClientWarningManager.@get().reportException(e, "Failed to create channel for Audio Routing.");
+				ClientWarningManager.get().reportException(e, "Failed to create channel for Audio Routing.");
 			}
 		}
 		public void removeAudioRoutingChannel()
 		{
-			ClientWarningManager.@get().reportTrace("VoiceConferenceForm: Removing Audio Routing channel");
+			ClientWarningManager.get().reportTrace("VoiceConferenceForm: Removing Audio Routing channel");
 			try
 			{
 				removeChannel(audioRoutingChannelName);
 			}
 			catch (Exception e)
 			{
-				ClientWarningManager.@get().reportException(e, "Failed to remove channel for Audio Routing.");
+				ClientWarningManager.get().reportException(e, "Failed to remove channel for Audio Routing.");
 			}
 		}
 		public void createVirtualManikinChannel()
 		{
-			ClientWarningManager.@get().reportTrace("VoiceConferenceForm: Creating Virtual Manikin channel");
+			ClientWarningManager.get().reportTrace("VoiceConferenceForm: Creating Virtual Manikin channel");
 			try
 			{
 				createChannelWindow(ChannelType.MANIKIN_VIRTUAL, virtualManikinChannelName, null, connectedToManikin: false, visibleCloseButton: false);
 			}
 			catch (Exception e)
 			{
-				ClientWarningManager.@get().reportException(e, "Failed to create channel for Audio Routing.");
+				ClientWarningManager.get().reportException(e, "Failed to create channel for Audio Routing.");
 			}
 		}
 		public void removeVirtualManikinChannel()
 		{
-			ClientWarningManager.@get().reportTrace("VoiceConferenceForm: Removing Virtual Manikin channel");
+			ClientWarningManager.get().reportTrace("VoiceConferenceForm: Removing Virtual Manikin channel");
 			try
 			{
 				removeChannel(virtualManikinChannelName);
 			}
 			catch (Exception e)
 			{
-				ClientWarningManager.@get().reportException(e, "Failed to remove channel for Virtual Manikin.");
+				ClientWarningManager.get().reportException(e, "Failed to remove channel for Virtual Manikin.");
 			}
 		}
 		private void stopAllChannelForms()
 		{
-			Form[] mdiChildren = base.MdiChildren;
-			foreach (Form form in mdiChildren)
+			foreach (Form form in MdiChildren)
 			{
 				if (form is ChannelForm)
 				{
@@ -2204,8 +2193,9 @@ namespace MyVoiceConfTest
 				pipeMessagePacket.Id = "MicOpenStatus";
 				pipeMessagePacket.Revision = "0";
 				// The value is "channel=True" or "channel=False", for example "PC1:1=True".
-				pipeMessagePacket.Value = m_ChannelName.ToString() + "=" + open.ToString();
-				livePipeServer.SendMessage(pipeMessagePacket);			}
+				pipeMessagePacket.Value = m_ChannelName + "=" + open.ToString();
+				livePipeServer.SendMessage(pipeMessagePacket);
+			}
 		}
 		private void playFileLocallyToolStripMenuItem_Click(object sender, EventArgs e)
 		{
@@ -2280,7 +2270,7 @@ namespace MyVoiceConfTest
 			}
 			catch (Exception e)
 			{
-				ClientWarningManager.@get().reportException(e, "AdjustAudioRoutingSpecialEffects");
+				ClientWarningManager.get().reportException(e, "AdjustAudioRoutingSpecialEffects");
 			}
 			finally
 			{

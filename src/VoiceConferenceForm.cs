@@ -78,17 +78,17 @@ namespace MyVoiceConfTest
 		{
 			get
 			{
-				int num = btnForm.Location.Y;
+				int firstChannelTop = btnForm.Location.Y;
 				if (firstCreatedChannel != null)
 				{
-					num = firstCreatedChannel.Location.Y;
+					firstChannelTop = firstCreatedChannel.Location.Y;
 				}
-				bool flag;
+				bool enabled;
 				// A negative Y for the first channel means the MDI client has already scrolled, so
 				// the content overflows.
-				if (num < 0)
+				if (firstChannelTop < 0)
 				{
-					flag = true;
+					enabled = true;
 					if (!scrollIsEnabled)
 					{
 						scrollIsEnabled = true;
@@ -100,31 +100,32 @@ namespace MyVoiceConfTest
 				}
 				else
 				{
-					// num2 is one side border and num3 is the caption and menu height. For
-					// example, Width 400 with ClientSize.Width 384 gives num2 = 8. Height 600 with
-					// ClientSize.Height 560 then gives num3 = 40 - 16 = 24.
-					int num2 = (Width - ClientSize.Width) / 2;
-					int num3 = Height - ClientSize.Height - 2 * num2;
-					int num4 = 0;
+					// borderWidth is one side border and captionHeight is the caption and menu
+					// height. For example, Width 400 with ClientSize.Width 384 gives borderWidth =
+					// 8. Height 600 with ClientSize.Height 560 then gives captionHeight = 40 - 16 =
+					// 24.
+					int borderWidth = (Width - ClientSize.Width) / 2;
+					int captionHeight = Height - ClientSize.Height - 2 * borderWidth;
+					int channelHeight = 0;
 					if (firstCreatedChannel != null)
 					{
-						num4 = firstCreatedChannel.Height;
+						channelHeight = firstCreatedChannel.Height;
 					}
 					// All MDI children but one are counted, the buttons form being the one, and
 					// every channel is taken to be as tall as the first. With 4 children, channel
 					// height 100 and buttons height 50, 3 × 100 + 50 = 350. Against a display
 					// height of 360, 360 - 24 - 8 = 328, so scrolling is on.
-					flag = ((MdiChildren.GetLength(0) - 1) * num4 + btnForm.Height > DisplayRectangle.Height - num3 - num2);
-					if (scrollIsEnabled != flag)
+					enabled = ((MdiChildren.GetLength(0) - 1) * channelHeight + btnForm.Height > DisplayRectangle.Height - captionHeight - borderWidth);
+					if (scrollIsEnabled != enabled)
 					{
-						scrollIsEnabled = flag;
+						scrollIsEnabled = enabled;
 						if (ScrollsEnabledChanged != null)
 						{
 							ScrollsEnabledChanged();
 						}
 					}
 				}
-				return flag;
+				return enabled;
 			}
 		}
 		[DllImport("user32.dll")]
@@ -269,9 +270,9 @@ namespace MyVoiceConfTest
 				mDNSForVCA.get().StartDiscovery();
 				ClientWarningManager.get().reportTrace("mDNSForVCA initialized");
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				ClientWarningManager.get().reportTrace("mDNSForVCA failed to initialize: " + ex2.Message);
+				ClientWarningManager.get().reportTrace("mDNSForVCA failed to initialize: " + ex.Message);
 			}
 			// Fires once after 30 seconds, because the tick stops the timer.
 			acceptAllClientsTimer = new Timer();
@@ -290,7 +291,7 @@ namespace MyVoiceConfTest
 			reConnectTimer.Elapsed += reconnectTimer_Tick;
 			reConnectTimer.Interval = 10000.0;
 			reConnectTimer.Start();
-			vM.AttendeeAlteredEvent += OnAttandeeAltered;
+			vM.AttendeeAlteredEvent += OnAttendeeAltered;
 		}
 		/// <summary>
 		/// Removes itself after stopping both pipes, so it runs only once per form.
@@ -301,7 +302,7 @@ namespace MyVoiceConfTest
 			filePipeServer.Stop();
 			Disposed -= DisposePipes;
 		}
-		private void OnAttandeeAltered(VoiceConfTypes.Attendee att)
+		private void OnAttendeeAltered(VoiceConfTypes.Attendee att)
 		{
 			// Invoke blocks the caller until updateChannels has run on the UI thread.
 			att.setStatus(1);
@@ -355,14 +356,14 @@ namespace MyVoiceConfTest
 		{
 			lock (serviceUpdateLock)
 			{
-				bool flag = false;
+				bool wantedHostDiscovered = false;
 				foreach (KeyValuePair<string, VcaServiceItem> service in mDNSForVCA.get().Services)
 				{
-					// The comparison is case-insensitive. flag records whether the host wanted by
-					// setup was actually discovered.
+					// The comparison is case-insensitive. wantedHostDiscovered records whether the
+					// host wanted by setup was actually discovered.
 					if (service.Value.Sender != null && HostWantedByIASetup != null && service.Value.Sender.ToLower() == HostWantedByIASetup.ToLower())
 					{
-						flag = true;
+						wantedHostDiscovered = true;
 					}
 					vM.ProcessBonjourData(service.Key, service.Value);
 				}
@@ -370,14 +371,14 @@ namespace MyVoiceConfTest
 				// that case a manikin entry is made up for it: empty key, the preferred IP, and
 				// one unnamed channel with status 1. This lets vM connect to it as if it had been
 				// discovered.
-				if (vM.HasPreferredIP() && !flag)
+				if (vM.HasPreferredIP() && !wantedHostDiscovered)
 				{
-					VcaServiceItem vcaServiceItem = new VcaServiceItem();
-					vcaServiceItem.Sender = HostWantedByIASetup;
+					VcaServiceItem preferredHostItem = new VcaServiceItem();
+					preferredHostItem.Sender = HostWantedByIASetup;
 					string ip_address = "";
 					vM.GetPreferredIP(HostWantedByIASetup, out ip_address);
-					vcaServiceItem.SenderIp = ip_address;
-					vcaServiceItem.VcaType = "Manikin";
+					preferredHostItem.SenderIp = ip_address;
+					preferredHostItem.VcaType = "Manikin";
 					ChannelStatus[] channels = new ChannelStatus[1]
 					{
 						new ChannelStatus
@@ -386,20 +387,20 @@ namespace MyVoiceConfTest
 							mStatus = 1
 						}
 					};
-					vcaServiceItem.Channels = channels;
+					preferredHostItem.Channels = channels;
 					ClientWarningManager.get().reportTrace("Has preferred IP, adding fake bonjour data. Host: " + HostWantedByIASetup + " IP: " + ip_address);
-					vM.ProcessBonjourData("", vcaServiceItem);
+					vM.ProcessBonjourData("", preferredHostItem);
 				}
 				// Each instructor on the connect-back list also gets a made-up discovery entry, so
 				// vM connects back to it the same way.
 				foreach (KeyValuePair<string, string> connectBack in vM.GetConnectBackList())
 				{
-					VcaServiceItem vcaServiceItem2 = new VcaServiceItem();
-					vcaServiceItem2.Sender = connectBack.Key;
-					vcaServiceItem2.SenderIp = connectBack.Value;
-					vcaServiceItem2.VcaType = "Instructor";
-					ClientWarningManager.get().reportTrace("Connecting back, adding fake bonjour data. Host: " + vcaServiceItem2.Sender + " IP: " + vcaServiceItem2.SenderIp);
-					vM.ProcessBonjourData("", vcaServiceItem2);
+					VcaServiceItem connectBackItem = new VcaServiceItem();
+					connectBackItem.Sender = connectBack.Key;
+					connectBackItem.SenderIp = connectBack.Value;
+					connectBackItem.VcaType = "Instructor";
+					ClientWarningManager.get().reportTrace("Connecting back, adding fake bonjour data. Host: " + connectBackItem.Sender + " IP: " + connectBackItem.SenderIp);
+					vM.ProcessBonjourData("", connectBackItem);
 				}
 			}
 		}
@@ -425,12 +426,12 @@ namespace MyVoiceConfTest
 		private void SetUpAsManikin()
 		{
 			// Strips the earlier " - role" suffix together with the space before the dash, so "VCA
-			// - Instructor" becomes "VCA". The num > 0 guard avoids Substring(0, -1) when the dash
-			// is the first character.
-			int num = Text.IndexOf("-");
-			if (num > 0)
+			// - Instructor" becomes "VCA". The dashIndex > 0 guard avoids Substring(0, -1) when the
+			// dash is the first character.
+			int dashIndex = Text.IndexOf("-");
+			if (dashIndex > 0)
 			{
-				Text = Text.Substring(0, num - 1);
+				Text = Text.Substring(0, dashIndex - 1);
 			}
 			Text = Text + " - " + Translator.resTranslate("Manikin");
 
@@ -692,15 +693,15 @@ namespace MyVoiceConfTest
 					break;
 				case "Volume":
 				{
-					uint result = 0u;
+					uint volume = 0u;
 					// uint.TryParse rejects negative and non-numeric text. No upper bound is
 					// checked here.
-					if (uint.TryParse(msg.Value, out result))
+					if (uint.TryParse(msg.Value, out volume))
 					{
 						ClientServerCommInfo clientServerCommInfo = new ClientServerCommInfo(CommInfoType.VOLUME_OP);
 						clientServerCommInfo.volumeOpInfo = new VolumeOpInfo();
 						clientServerCommInfo.volumeOpInfo.volumeSetting = VolumeOperations.LevelSet;
-						clientServerCommInfo.volumeOpInfo.volumeLevel = result;
+						clientServerCommInfo.volumeOpInfo.volumeLevel = volume;
 						CM.handleConfigParams(clientServerCommInfo);
 						server.SendAck(msg.Id);
 					}
@@ -732,16 +733,16 @@ namespace MyVoiceConfTest
 		{
 			// OffsetMs is optional. A missing key or an unparsable value leaves the offset at 0,
 			// since TryParse sets its out value to 0 on failure.
-			int result = 0;
+			int offsetMs = 0;
 			Dictionary<string, string> valueDictionary = msg.GetValueDictionary();
-			if (valueDictionary.ContainsKey("OffsetMs"))
+			if (valueDictionary.ContainsKey(PipeMessagePacket.MSG_VALUE_PARAM_OFFSET_MS))
 			{
-				int.TryParse(valueDictionary["OffsetMs"], out result);
+				int.TryParse(valueDictionary[PipeMessagePacket.MSG_VALUE_PARAM_OFFSET_MS], out offsetMs);
 			}
 			long position = 0L;
 			if (linkBoxChannel != null)
 			{
-				PlayResult playResult = vM.PlayFileOnceOnLinkBoxChannel(msg.File, result, out position);
+				PlayResult playResult = vM.PlayFileOnceOnLinkBoxChannel(msg.File, offsetMs, out position);
 				switch (playResult)
 				{
 				case PlayResult.Played:
@@ -752,7 +753,7 @@ namespace MyVoiceConfTest
 				// An out-of-range offset is only logged, and the caller gets no further message.
 				// position holds the file length reported by vM.
 				case PlayResult.OffsetOutOfBounds:
-					Log.Info($"Warning: Offset ({result}) outside range ({position}) of {msg.File}");
+					Log.Info($"Warning: Offset ({offsetMs}) outside range ({position}) of {msg.File}");
 					break;
 				default:
 					server.SendError("Could not play file on LinkBox channel (" + playResult.ToString() + ").");
@@ -777,14 +778,14 @@ namespace MyVoiceConfTest
 				else
 				{
 					// With audio routing enabled, local playback is limited to the left channel.
-					vM.player.PlayAudioFile(msg.File, vM.getDeviceConfiguration().EnableAudioRoute ? AudioPlayerChannel.Left : AudioPlayerChannel.Both, result, out position);
+					vM.player.PlayAudioFile(msg.File, vM.getDeviceConfiguration().EnableAudioRoute ? AudioPlayerChannel.Left : AudioPlayerChannel.Both, offsetMs, out position);
 					playFinishedPipe = server;
 				}
 			}
-			catch (Exception arg)
+			catch (Exception ex)
 			{
-				server.SendError("Failed playing " + msg.File + " on local device.\n" + arg.Message);
-				Log.Warning($"Unable to play local sound: {arg}");
+				server.SendError("Failed playing " + msg.File + " on local device.\n" + ex.Message);
+				Log.Warning($"Unable to play local sound: {ex}");
 			}
 		}
 		private void vM_PlayFinished(object sender)
@@ -805,12 +806,12 @@ namespace MyVoiceConfTest
 			{
 				// Compares the hosts heard from in the last two seconds with each attendee's state
 				// and sends one link status per change it reports.
-				Dictionary<string, bool> dictionary = linkBoxChannel.updateLinkBoxConnectionStatuses(linkBoxPacketReceived);
-				if (dictionary.Count > 0 && (filePipeServer != null || livePipeServer != null))
+				Dictionary<string, bool> changedStatuses = linkBoxChannel.updateLinkBoxConnectionStatuses(linkBoxPacketReceived);
+				if (changedStatuses.Count > 0 && (filePipeServer != null || livePipeServer != null))
 				{
-					foreach (string key in dictionary.Keys)
+					foreach (string key in changedStatuses.Keys)
 					{
-						SendLinkStatus(LinkStatusLink.ManikinLinkBoxChannel, dictionary[key] ? LinkStatusStatus.Online : LinkStatusStatus.Offline);
+						SendLinkStatus(LinkStatusLink.ManikinLinkBoxChannel, changedStatuses[key] ? LinkStatusStatus.Online : LinkStatusStatus.Offline);
 					}
 				}
 			}
@@ -819,18 +820,19 @@ namespace MyVoiceConfTest
 		}
 		private void hotKeyEventHandler(object sender, EventArgs e)
 		{
-			ushort keyCode = 115;
-			ushort keyCode2 = 114;
-			ushort keyCode3 = 112;
-			KeyboardListener.UniversalKeyEventArgs universalKeyEventArgs = (KeyboardListener.UniversalKeyEventArgs)e;
-			if (universalKeyEventArgs.m_Msg == 256)
+			const int WM_KEYDOWN = 0x100;
+			ushort dumpConnectionsKey = (ushort)Keys.F4;
+			ushort showManikinConnectionsKey = (ushort)Keys.F3;
+			ushort helpKey = (ushort)Keys.F1;
+			KeyboardListener.UniversalKeyEventArgs args = (KeyboardListener.UniversalKeyEventArgs)e;
+			if (args.m_Msg == WM_KEYDOWN)
 			{
 				if (ModifierKeys == Keys.Control)
 				{
 					// Each correct key in the sequence advances the position. Any other Ctrl key
 					// resets it to the start. Once the sequence is complete, the next Ctrl key
 					// also resets it.
-					if (debugEnablePos <= debugEnableCommand.Length - 1 && universalKeyEventArgs.m_Key == debugEnableCommand[debugEnablePos])
+					if (debugEnablePos <= debugEnableCommand.Length - 1 && args.m_Key == debugEnableCommand[debugEnablePos])
 					{
 						debugEnablePos++;
 						if (debugEnablePos == debugEnableCommand.Length)
@@ -843,16 +845,16 @@ namespace MyVoiceConfTest
 					{
 						debugEnablePos = 0;
 					}
-					if (universalKeyEventArgs.m_Key == keyCode)
+					if (args.m_Key == dumpConnectionsKey)
 					{
 						vM.dumpConnectionStatusInfo();
 					}
-					if (universalKeyEventArgs.m_Key == keyCode2)
+					if (args.m_Key == showManikinConnectionsKey)
 					{
 						vM.forceDisplayManikinConnections();
 					}
 				}
-				else if (universalKeyEventArgs.m_Key == keyCode3 && ProcessIsFocused(Process.GetCurrentProcess().ProcessName))
+				else if (args.m_Key == helpKey && ProcessIsFocused(Process.GetCurrentProcess().ProcessName))
 				{
 					ShowHelp();
 				}
@@ -864,11 +866,11 @@ namespace MyVoiceConfTest
 		/// </summary>
 		private int[] debugEnableCommand = new int[5]
 		{
-			68,
-			69,
-			66,
-			85,
-			71
+			(int)Keys.D,
+			(int)Keys.E,
+			(int)Keys.B,
+			(int)Keys.U,
+			(int)Keys.G
 		};
 		private ArrayList guiInstructorList = new ArrayList();
 		private ArrayList guiManikinList = new ArrayList();
@@ -1043,9 +1045,9 @@ namespace MyVoiceConfTest
 				// change during the loop without breaking the enumeration.
 				foreach (KeyValuePair<string, Dictionary<string, VoiceConfTypes.Attendee>> item in new Dictionary<string, Dictionary<string, VoiceConfTypes.Attendee>>(channels, StringComparer.OrdinalIgnoreCase))
 				{
-					string text = item.Key;
-					bool flag = false;
-					Dictionary<string, VoiceConfTypes.Attendee> value = item.Value;
+					string channelName = item.Key;
+					bool hasWindow = false;
+					Dictionary<string, VoiceConfTypes.Attendee> attendees = item.Value;
 					for (int i = 0; i < mdiChildren.Length; i++)
 					{
 						if (!(mdiChildren[i] is ChannelForm))
@@ -1055,29 +1057,29 @@ namespace MyVoiceConfTest
 						ChannelForm channelForm = (ChannelForm)mdiChildren[i];
 						try
 						{
-							if (channelForm.getChannelName() == text)
+							if (channelForm.getChannelName() == channelName)
 							{
-								channelForm.setAttendeeListView(value);
-								flag = true;
+								channelForm.setAttendeeListView(attendees);
+								hasWindow = true;
 							}
 						}
-						catch (Exception arg)
+						catch (Exception ex)
 						{
-							Log.Error(arg, "updateChannels - inner channel");
+							Log.Error(ex, "updateChannels - inner channel");
 						}
 					}
-					if (flag)
+					if (hasWindow)
 					{
 						continue;
 					}
-					foreach (KeyValuePair<string, VoiceConfTypes.Attendee> item2 in value)
+					foreach (KeyValuePair<string, VoiceConfTypes.Attendee> attendeeEntry in attendees)
 					{
 						try
 						{
-							VoiceConfTypes.Attendee value2 = item2.Value;
-							string type = value2.getType();
+							VoiceConfTypes.Attendee attendee = attendeeEntry.Value;
+							string type = attendee.getType();
 							// The local machine's own entry never triggers a new window.
-							if (value2.getName() == vM.getLocalMachineName())
+							if (attendee.getName() == vM.getLocalMachineName())
 							{
 								continue;
 							}
@@ -1087,7 +1089,7 @@ namespace MyVoiceConfTest
 								{
 									ClientWarningManager.get().reportTrace("updateChannels: createChannelWindow for AttendeeType Instructor with connectedToManikin=false");
 								}
-								createChannelWindow(ChannelType.LOCAL_INSTRUCTOR, item.Key, value, connectedToManikin: false, visibleCloseButton: true);
+								createChannelWindow(ChannelType.LOCAL_INSTRUCTOR, item.Key, attendees, connectedToManikin: false, visibleCloseButton: true);
 								// At most one new window is created per call. The loop returns
 								// after it, and channels not yet handled get theirs on a later
 								// update.
@@ -1099,36 +1101,36 @@ namespace MyVoiceConfTest
 								{
 									ClientWarningManager.get().reportTrace("updateChannels: createChannelWindow for AttendeeType Manikin with connectedToManikin=true");
 								}
-								createChannelWindow(ChannelType.LOCAL_MANIKIN, item.Key, value, connectedToManikin: true, visibleCloseButton: true);
+								createChannelWindow(ChannelType.LOCAL_MANIKIN, item.Key, attendees, connectedToManikin: true, visibleCloseButton: true);
 								return;
 							}
 						}
-						catch (Exception arg2)
+						catch (Exception ex)
 						{
-							Log.Error(arg2, "updateChannels - inner attendee");
+							Log.Error(ex, "updateChannels - inner attendee");
 						}
 					}
 				}
 			}
-			catch (Exception arg3)
+			catch (Exception ex)
 			{
-				Log.Error(arg3, "updateChannels - outer");
+				Log.Error(ex, "updateChannels - outer");
 			}
 		}
 		public void displayAttendees()
 		{
 			ArrayList connectedInstructors = vM.getConnectedInstructors();
-			ArrayList arrayList = new ArrayList();
+			ArrayList disconnectedInstructors = new ArrayList();
 			foreach (string guiInstructor in guiInstructorList)
 			{
 				if (!connectedInstructors.Contains(guiInstructor))
 				{
-					arrayList.Add(guiInstructor);
+					disconnectedInstructors.Add(guiInstructor);
 				}
 			}
-			if (arrayList.Count > 0)
+			if (disconnectedInstructors.Count > 0)
 			{
-				removeDisconnectedInstructors(arrayList);
+				removeDisconnectedInstructors(disconnectedInstructors);
 			}
 			// In automatic manikin mode each channel window gets the instructor list. Otherwise
 			// the two add-attendee forms are refreshed.
@@ -1164,12 +1166,12 @@ namespace MyVoiceConfTest
 		private void refreshManikinList()
 		{
 			ArrayList connectedManikins = vM.getConnectedManikins();
-			ArrayList arrayList = new ArrayList();
+			ArrayList disconnectedManikins = new ArrayList();
 			foreach (string guiManikin in guiManikinList)
 			{
 				if (!connectedManikins.Contains(guiManikin))
 				{
-					arrayList.Add(guiManikin);
+					disconnectedManikins.Add(guiManikin);
 					// The IA manikin going away is reported offline, and its reappearance is
 					// reported online below.
 					if (iaManikinChannelName != null && guiManikin == iaManikinChannelName)
@@ -1178,48 +1180,48 @@ namespace MyVoiceConfTest
 					}
 				}
 			}
-			if (arrayList.Count > 0)
+			if (disconnectedManikins.Count > 0)
 			{
-				removeDisconnectedChannels(arrayList);
+				removeDisconnectedChannels(disconnectedManikins);
 			}
 			ArrayList connectedARInstructors = vM.getConnectedARInstructors();
-			ArrayList arrayList2 = new ArrayList();
+			ArrayList disconnectedRoutingChannels = new ArrayList();
 			foreach (string guiInstructor in guiInstructorList)
 			{
 				if (!connectedARInstructors.Contains(guiInstructor))
 				{
 					// Routing channels are named prefix, space, instructor name. For prefix P and
 					// instructor PC1 the name is "P PC1".
-					arrayList2.Add(ConfigManager.audioRoutingChannelNamePrefix + " " + guiInstructor);
+					disconnectedRoutingChannels.Add(ConfigManager.audioRoutingChannelNamePrefix + " " + guiInstructor);
 				}
 			}
-			if (arrayList2.Count > 0)
+			if (disconnectedRoutingChannels.Count > 0)
 			{
-				turnOffDisconnectedChannels(arrayList2);
+				turnOffDisconnectedChannels(disconnectedRoutingChannels);
 			}
-			foreach (string item in connectedManikins)
+			foreach (string manikin in connectedManikins)
 			{
 				// In manual-connect mode no manikin windows are created automatically.
-				if (!ConfigManager.manualManikinConnect && !guiManikinList.Contains(item))
+				if (!ConfigManager.manualManikinConnect && !guiManikinList.Contains(manikin))
 				{
 					if (ConfigManager.logSignalling)
 					{
-						ClientWarningManager.get().reportTrace("refreshManikinList(): do create Manikin channel: " + item);
+						ClientWarningManager.get().reportTrace("refreshManikinList(): do create Manikin channel: " + manikin);
 					}
-					createChannelWindow(ChannelType.LOCAL_MANIKIN, item, null, connectedToManikin: true, visibleCloseButton: false);
-					if (iaManikinChannelName != null && item == iaManikinChannelName)
+					createChannelWindow(ChannelType.LOCAL_MANIKIN, manikin, null, connectedToManikin: true, visibleCloseButton: false);
+					if (iaManikinChannelName != null && manikin == iaManikinChannelName)
 					{
 						SendLinkStatus(LinkStatusLink.ManikinChannel, LinkStatusStatus.Online);
 					}
 				}
 				else if (ConfigManager.logSignalling)
 				{
-					ClientWarningManager.get().reportTrace("refreshManikinList(): do not create Manikin channel: " + item);
+					ClientWarningManager.get().reportTrace("refreshManikinList(): do not create Manikin channel: " + manikin);
 				}
 			}
 			guiManikinList = connectedManikins;
 		}
-		public void removeConnectedMainikinChannels()
+		public void removeConnectedManikinChannels()
 		{
 			ArrayList connectedManikins = vM.getConnectedManikins();
 			// Every channel window is closed here. Only those whose names are connected manikins
@@ -1234,12 +1236,12 @@ namespace MyVoiceConfTest
 					if (mdiChildren[i] is ChannelForm)
 					{
 						channelForm = (ChannelForm)mdiChildren[i];
-						string item = channelForm.getChannelName();
-						if (connectedManikins.Contains(item))
+						string channelName = channelForm.getChannelName();
+						if (connectedManikins.Contains(channelName))
 						{
-							removeChannel(item);
+							removeChannel(channelName);
 						}
-						ClientWarningManager.get().reportTrace("removeConnectedMainikinChannels - Closing channel: " + channelForm.m_ChannelName);
+						ClientWarningManager.get().reportTrace("removeConnectedManikinChannels - Closing channel: " + channelForm.m_ChannelName);
 						channelForm.closeForm();
 					}
 				}
@@ -1257,8 +1259,8 @@ namespace MyVoiceConfTest
 					if (mdiChildren[i] is ChannelForm)
 					{
 						channelForm = (ChannelForm)mdiChildren[i];
-						string item = channelForm.getChannelName();
-						if (disconnectedManikins.Contains(item))
+						string channelName = channelForm.getChannelName();
+						if (disconnectedManikins.Contains(channelName))
 						{
 							channelForm.turnOffChannel();
 						}
@@ -1284,11 +1286,11 @@ namespace MyVoiceConfTest
 					if (mdiChildren[i] is ChannelForm)
 					{
 						channelForm = (ChannelForm)mdiChildren[i];
-						string item = channelForm.getChannelName();
-						if (disconnectedManikins.Contains(item))
+						string channelName = channelForm.getChannelName();
+						if (disconnectedManikins.Contains(channelName))
 						{
 							channelForm.turnOffChannel();
-							vM.removePrivateChannel(item, channelForm.channelNumber);
+							vM.removePrivateChannel(channelName, channelForm.channelNumber);
 							channelForm.Close();
 						}
 					}
@@ -1311,12 +1313,12 @@ namespace MyVoiceConfTest
 				{
 					if (mdiChildren[i] is ChannelForm)
 					{
-						ChannelForm channelForm2 = (ChannelForm)mdiChildren[i];
+						ChannelForm candidate = (ChannelForm)mdiChildren[i];
 						// Names match case-insensitively and only the first match is removed from
 						// vM. refreshChannelPositions closes any further window with that name.
-						if (cName.Equals(channelForm2.getChannelName(), StringComparison.OrdinalIgnoreCase))
+						if (cName.Equals(candidate.getChannelName(), StringComparison.OrdinalIgnoreCase))
 						{
-							channelForm = channelForm2;
+							channelForm = candidate;
 							channelForm.turnOffChannel();
 							vM.removePrivateChannel(channelForm.getChannelName(), channelForm.channelNumber);
 							break;
@@ -1337,10 +1339,10 @@ namespace MyVoiceConfTest
 		/// </summary>
 		private bool refreshChannelPositions(ChannelForm chform, string channelRemoved)
 		{
-			Point point = new Point(0, 0);
+			Point nextLocation = new Point(0, 0);
 			firstCreatedChannel = null;
 			Form[] mdiChildren = MdiChildren;
-			int num = 0;
+			int positioned = 0;
 			for (int i = 0; i < mdiChildren.Length; i++)
 			{
 				if (!(mdiChildren[i] is ChannelForm))
@@ -1357,14 +1359,14 @@ namespace MyVoiceConfTest
 					chform.Close();
 					continue;
 				}
-				chform.Location = point;
-				point = new Point(chform.Location.X, chform.Location.Y + chform.Size.Height);
+				chform.Location = nextLocation;
+				nextLocation = new Point(chform.Location.X, chform.Location.Y + chform.Size.Height);
 				// After ten positioned channels, the number label is hidden and no hotkey is
 				// assigned.
-				if (num > 9)
+				if (positioned > 9)
 				{
 					chform.channelFormChannelNumberLabel.Visible = false;
-					num++;
+					positioned++;
 					continue;
 				}
 				int channelNumber = chform.channelNumber;
@@ -1376,9 +1378,9 @@ namespace MyVoiceConfTest
 				chform.SetToolTip(chform.channelFormSpeakOnOffButton, Translator.resTranslate("Press") + " CTRL+" + chform.m_ShortcutLabel.Text + " " + Translator.resTranslate("ToggleLock"));
 				chform.channelFormChannelNumberLabel.Visible = true;
 				chform.m_ShortcutLabel.Visible = true;
-				num++;
+				positioned++;
 			}
-			if (num == 0)
+			if (positioned == 0)
 			{
 				lastCreatedChannel = null;
 			}
@@ -1410,23 +1412,23 @@ namespace MyVoiceConfTest
 			}
 			try
 			{
-				int num = vM.GetFirstAvailableChannelNumber();
-				if (num < 0)
+				int channelNumber = vM.GetFirstAvailableChannelNumber();
+				if (channelNumber < 0)
 				{
 					MessageBox.Show(Translator.resTranslate("Channel") + " " + channelName + " " + Translator.resTranslate("CantCreateDisconnect"), Translator.resTranslate("ChannelLimitReached"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return false;
 				}
 				lock (this)
 				{
-					ChannelForm channelForm = new ChannelForm(this, channelName, num, connectedToManikin, channelType);
+					ChannelForm channelForm = new ChannelForm(this, channelName, channelNumber, connectedToManikin, channelType);
 					channelForm.MdiParent = this;
-					channelForm.channelFormChannelNumberLabel.Text = Translator.resTranslate("ChannelNumber") + " " + (num + 1).ToString();
-					channelForm.setHotkey((ushort)hotkeys[num]);
-					channelForm.m_ShortcutLabel.Text = "(F" + (num + 5).ToString() + ")";
+					channelForm.channelFormChannelNumberLabel.Text = Translator.resTranslate("ChannelNumber") + " " + (channelNumber + 1).ToString();
+					channelForm.setHotkey((ushort)hotkeys[channelNumber]);
+					channelForm.m_ShortcutLabel.Text = "(F" + (channelNumber + 5).ToString() + ")";
 					channelForm.SetToolTip(channelForm.channelFormSpeakOnOffButton, Translator.resTranslate("Press") + " CTRL+" + channelForm.m_ShortcutLabel.Text + " " + Translator.resTranslate("ToggleLock"));
 					channelForm.channelFormChannelNumberLabel.Visible = true;
 					channelForm.m_ShortcutLabel.Visible = true;
-					channelForm.channelFormChannelMembersLabel.Text = Translator.resTranslate("MembersOfChannel") + " " + (num + 1).ToString();
+					channelForm.channelFormChannelMembersLabel.Text = Translator.resTranslate("MembersOfChannel") + " " + (channelNumber + 1).ToString();
 					channelForm.m_NameLabel.Text = "\"" + channelName + "\"";
 					channelForm.StartPosition = FormStartPosition.Manual;
 					channelForm.Location = getEmptyChannelLocation();
@@ -1475,20 +1477,20 @@ namespace MyVoiceConfTest
 						vM.setChannelData(channelName, 1u);
 						channelForm.turnOnChannel();
 						string localIpAddress = ConfigManager.sGet().getLocalIpAddress();
-						VoiceConfTypes.Attendee attendee2 = null;
+						VoiceConfTypes.Attendee remoteAttendee = null;
 						// The remote end is the last attendee whose IP differs from the local
 						// address. The UDP link is enabled for that attendee only.
 						foreach (string key in attendees.Keys)
 						{
-							VoiceConfTypes.Attendee attendee3 = attendees[key];
-							if (attendee3.getIP() != localIpAddress)
+							VoiceConfTypes.Attendee candidate = attendees[key];
+							if (candidate.getIP() != localIpAddress)
 							{
-								attendee2 = attendee3;
+								remoteAttendee = candidate;
 							}
 						}
-						if (attendee2 != null)
+						if (remoteAttendee != null)
 						{
-							vM.enableLinkBoxUDPConnection(attendee2);
+							vM.enableLinkBoxUDPConnection(remoteAttendee);
 						}
 						channelForm.m_NameLabel.Text = Properties.Resources.LabelWithSimPadLinkBox;
 						vM.StartLinkBoxKeepAlive();
@@ -1743,19 +1745,19 @@ namespace MyVoiceConfTest
 			}
 			try
 			{
-				int num = 0;
-				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
-				num++;
+				int step = 0;
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step);
+				step++;
 				reConnectTimer.Enabled = false;
 				reEvaluateBonjourDataTimer.Enabled = false;
 				acceptAllClientsTimer.Enabled = false;
 				checkLinkBoxConnectedTimer.Enabled = false;
-				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
-				num++;
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step);
+				step++;
 				mDNSForVCA.get().StopDiscovery();
 				mDNSForVCA.get().Dispose();
-				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
-				num++;
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step);
+				step++;
 				if (filePipeServer != null)
 				{
 					filePipeServer.Stop();
@@ -1764,33 +1766,33 @@ namespace MyVoiceConfTest
 				{
 					livePipeServer.Stop();
 				}
-				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
-				num++;
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step);
+				step++;
 				stopAllChannelForms();
-				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
-				num++;
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step);
+				step++;
 				if (StatisticsForm != null)
 				{
 					StatisticsForm.Stop();
 				}
-				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
-				num++;
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step);
+				step++;
 				if (vM != null)
 				{
-					ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
-					num++;
+					ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step);
+					step++;
 					vM.Stop();
 					// vM is null from here on, and the handlers that check it do nothing.
 					vM = null;
 				}
-				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
-				num++;
-				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + num);
-				num++;
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step);
+				step++;
+				ClientWarningManager.get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step);
+				step++;
 			}
-			catch (Exception arg)
+			catch (Exception ex)
 			{
-				ClientWarningManager.get().reportTrace($"Error closing down VCA: {arg}");
+				ClientWarningManager.get().reportTrace($"Error closing down VCA: {ex}");
 			}
 			finally
 			{
@@ -1841,17 +1843,17 @@ namespace MyVoiceConfTest
 			// no host can come alone, as /Setup=Mode:SOM.
 			if (Environment.CommandLine.Contains("/Setup="))
 			{
-				string text = Environment.CommandLine.Substring(Environment.CommandLine.IndexOf("/Setup=") + "/Setup=".Length);
-				string text2 = text.Substring(text.IndexOf("Mode:") + "Mode:".Length);
-				if (text2.Contains(";"))
+				string setup = Environment.CommandLine.Substring(Environment.CommandLine.IndexOf("/Setup=") + "/Setup=".Length);
+				string mode = setup.Substring(setup.IndexOf("Mode:") + "Mode:".Length);
+				if (mode.Contains(";"))
 				{
-					text2 = text2.Substring(0, text2.IndexOf(";"));
+					mode = mode.Substring(0, mode.IndexOf(";"));
 				}
-				string text3 = text.Substring(text.IndexOf("Host:") + "Host:".Length);
+				string host = setup.Substring(setup.IndexOf("Host:") + "Host:".Length);
 				PipeMessagePacket message = new PipeMessagePacket
 				{
-					Mode = text2,
-					Host = text3,
+					Mode = mode,
+					Host = host,
 					Id = "Setup"
 				};
 				// The server and client are null, so the handler's server?. replies are skipped
@@ -1933,7 +1935,7 @@ namespace MyVoiceConfTest
 			vM.setSenderIsManikinWithFirstGenLinkbox(audioRouteEnabled);
 			if (audioRouteEnabled)
 			{
-				removeConnectedMainikinChannels();
+				removeConnectedManikinChannels();
 				createAudioRoutingChannel();
 				return;
 			}
@@ -1947,15 +1949,12 @@ namespace MyVoiceConfTest
 				vM.dumpConnectionStatusInfo();
 			}
 		}
-		/// <summary>
-		/// The parameter carries the virtual-manikin flag despite its name.
-		/// </summary>
-		public void virtualManikinEnabledChanged(bool audioRouteEnabled)
+		public void virtualManikinEnabledChanged(bool virtualManikinEnabled)
 		{
-			vM.setSenderIsVirtualManikin(audioRouteEnabled);
-			if (audioRouteEnabled)
+			vM.setSenderIsVirtualManikin(virtualManikinEnabled);
+			if (virtualManikinEnabled)
 			{
-				removeConnectedMainikinChannels();
+				removeConnectedManikinChannels();
 				createVirtualManikinChannel();
 				return;
 			}
@@ -2084,14 +2083,14 @@ namespace MyVoiceConfTest
 		public void ConnectToLinkBox(string linkBoxAddress)
 		{
 			ClientFacade.sGet().LinkBoxChannelName = vM.getLinkBox2ndGenChannelName();
-			Dictionary<string, VoiceConfTypes.Attendee> dictionary = new Dictionary<string, VoiceConfTypes.Attendee>(StringComparer.OrdinalIgnoreCase);
+			Dictionary<string, VoiceConfTypes.Attendee> attendees = new Dictionary<string, VoiceConfTypes.Attendee>(StringComparer.OrdinalIgnoreCase);
 			// Both the given address and its resolved IPv4 address are checked against the
 			// existing attendee list.
-			string tmp = ResolveHostName(linkBoxAddress);
+			string linkBoxIp = ResolveHostName(linkBoxAddress);
 			// The link box joins with status 0 as Manikin, and the local machine with status 1 as
 			// Instructor.
-			dictionary.Add(linkBoxAddress, new VoiceConfTypes.Attendee(linkBoxAddress, 0, "Manikin", tmp));
-			dictionary.Add(vM.getLocalMachineName(), new VoiceConfTypes.Attendee(vM.getLocalMachineName(), 1, "Instructor", ConfigManager.sGet().getLocalIpAddress()));
+			attendees.Add(linkBoxAddress, new VoiceConfTypes.Attendee(linkBoxAddress, 0, "Manikin", linkBoxIp));
+			attendees.Add(vM.getLocalMachineName(), new VoiceConfTypes.Attendee(vM.getLocalMachineName(), 1, "Instructor", ConfigManager.sGet().getLocalIpAddress()));
 			if (linkBoxChannel == null)
 			{
 				if (iaManikinChannelName != null)
@@ -2101,24 +2100,24 @@ namespace MyVoiceConfTest
 				// The link box name becomes the IA channel name before the window is created.
 				// Without this, createChannelWindow's filter would refuse it.
 				iaManikinChannelName = vM.getLinkBox2ndGenChannelName();
-				createChannelWindow(ChannelType.LINK_BOX, vM.getLinkBox2ndGenChannelName(), dictionary, connectedToManikin: false, visibleCloseButton: true);
+				createChannelWindow(ChannelType.LINK_BOX, vM.getLinkBox2ndGenChannelName(), attendees, connectedToManikin: false, visibleCloseButton: true);
 			}
-			else if (!linkBoxChannel.listViewContains(linkBoxAddress) || !linkBoxChannel.listViewContains(tmp))
+			else if (!linkBoxChannel.listViewContains(linkBoxAddress) || !linkBoxChannel.listViewContains(linkBoxIp))
 			{
 				foreach (ListViewItem item in linkBoxChannel.channelFormAttendeesListView.Items)
 				{
 					vM.removeChannelAttendee(vM.getLinkBox2ndGenChannelName(), item.SubItems[0].Text);
 					vM.disableLinkBoxUDPConnection(item.SubItems[0].Text);
 				}
-				vM.addChannel(vM.getLinkBox2ndGenChannelName(), dictionary);
+				vM.addChannel(vM.getLinkBox2ndGenChannelName(), attendees);
 				vM.setCurrentChannelType(ChannelType.LINK_BOX);
-				linkBoxChannel.setAttendeeListView(dictionary);
+				linkBoxChannel.setAttendeeListView(attendees);
 				vM.setChannelData(vM.getLinkBox2ndGenChannelName(), 1u);
 				linkBoxChannel.turnOnChannel();
 				string localIpAddress = ConfigManager.sGet().getLocalIpAddress();
-				foreach (string key in dictionary.Keys)
+				foreach (string key in attendees.Keys)
 				{
-					VoiceConfTypes.Attendee attendee = dictionary[key];
+					VoiceConfTypes.Attendee attendee = attendees[key];
 					if (attendee.getIP() != localIpAddress)
 					{
 						vM.enableLinkBoxUDPConnection(attendee);
@@ -2142,11 +2141,11 @@ namespace MyVoiceConfTest
 			try
 			{
 				IPAddress[] hostAddresses = Dns.GetHostAddresses(name);
-				foreach (IPAddress iPAddress in hostAddresses)
+				foreach (IPAddress address in hostAddresses)
 				{
-					if (iPAddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+					if (address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
 					{
-						result = iPAddress.ToString();
+						result = address.ToString();
 						break;
 					}
 				}
@@ -2175,8 +2174,7 @@ namespace MyVoiceConfTest
 			}
 			Process[] processesByName = Process.GetProcessesByName(processname);
 			IntPtr foregroundWindow = GetForegroundWindow();
-			Process[] array = processesByName;
-			foreach (Process process in array)
+			foreach (Process process in processesByName)
 			{
 				if (process.MainWindowHandle.Equals(foregroundWindow))
 				{
@@ -2185,7 +2183,7 @@ namespace MyVoiceConfTest
 			}
 			return false;
 		}
-		public void OnChannelMicOpenChanged(string m_ChannelName, bool open)
+		public void OnChannelMicOpenChanged(string channelName, bool open)
 		{
 			if (livePipeServer != null)
 			{
@@ -2193,7 +2191,7 @@ namespace MyVoiceConfTest
 				pipeMessagePacket.Id = "MicOpenStatus";
 				pipeMessagePacket.Revision = "0";
 				// The value is "channel=True" or "channel=False", for example "PC1:1=True".
-				pipeMessagePacket.Value = m_ChannelName + "=" + open.ToString();
+				pipeMessagePacket.Value = channelName + "=" + open.ToString();
 				livePipeServer.SendMessage(pipeMessagePacket);
 			}
 		}

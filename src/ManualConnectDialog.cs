@@ -74,10 +74,10 @@ namespace MyVoiceConfTest
 
 		private void ConnectButton_Click(object sender, EventArgs e)
 		{			
-			string ip = IPAddressComboBox.Text;
+			string address = IPAddressComboBox.Text;
 			// ResultHost keeps the raw text and ResultIP the resolved form.
-			ResultHost = ip;
-			ResultIP = ResolveHostName(ip);
+			ResultHost = address;
+			ResultIP = ResolveHostName(address);
 			DialogResult = DialogResult.OK;
 			Close();
 		}

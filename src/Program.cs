@@ -55,19 +55,18 @@ namespace MyVoiceConfTest
       string revision = "";
       try
       {
-        Int32 age = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Build;
-        Int32 sequence = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Revision;
-        System.IFormatProvider iformatprovider = new System.Globalization.CultureInfo("en-US", true);
+        Int32 buildDays = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Build;
+        Int32 halfSeconds = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.Revision;
         System.Diagnostics.FileVersionInfo thisfileversion = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
         version = thisfileversion.ProductMajorPart.ToString() + "." + thisfileversion.ProductMinorPart.ToString();
         // Build is read as days since 2000-01-01 and Revision as half the seconds since midnight,
         // so Build 100 and Revision 21600 give 2000-04-10 12:00:00.
-        TimeSpan MagicDateOffset = new TimeSpan(age, 0, 0, sequence * 2, 0);
+        TimeSpan buildTimeOffset = new TimeSpan(buildDays, 0, 0, halfSeconds * 2, 0);
         revisionTime = new System.DateTime(2000, 1, 1);
-        revisionTime = revisionTime + MagicDateOffset;
+        revisionTime = revisionTime + buildTimeOffset;
         // Only the day count is logged as the revision; the seconds part appears only in
         // BuildTime.
-        revision = age.ToString() + "";
+        revision = buildDays.ToString();
 
         ClientWarningManager.get().reportTrace("Revision: " + version + " " + revision + " BuildTime: " + revisionTime.ToString());
       }
@@ -99,13 +98,13 @@ namespace MyVoiceConfTest
       bool noAnotherInstance = false;
       // The Local\ prefix scopes the mutex to the current session, so copies in other sessions are
       // not detected.
-      string globalPrefix = @"Local\";
-      string myName = globalPrefix + Assembly.GetExecutingAssembly().GetName().Name;
+      string sessionPrefix = @"Local\";
+      string mutexName = sessionPrefix + Assembly.GetExecutingAssembly().GetName().Name;
       try
       {
         // noAnotherInstance is true only when this call created the mutex. The static field keeps
         // the mutex alive for the whole process.
-        mutex = new Mutex(false, myName, out noAnotherInstance);
+        mutex = new Mutex(false, mutexName, out noAnotherInstance);
       }
       catch (Exception e)
       {
@@ -147,7 +146,7 @@ namespace MyVoiceConfTest
       {
         try
         {
-          if ((ConfigManager.sGet().IsManikin))
+          if (ConfigManager.sGet().IsManikin)
           {
             Log.Info("DeviceConf setup on simulator");
             // make sure we are unmuted on all devices on start up
